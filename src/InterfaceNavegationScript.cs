@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Start and Update are empty, so this component has no runtime effect.
+/// </summary>
+public class InterfaceNavegationScript : MonoBehaviour {
+	
+	void Start () {
+	
+	}
+	
+	void Update ()
+	{
+	}
+}
