@@ -69,7 +69,7 @@ public class BubaTubaScript : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D collider){
 		
 		// Contact only hurts the mop when it has no power-up and is not already being kicked.
-		if(collider.gameObject.name == "Mop" && mop.GetPowerUpActive() == MopPowerUp.None && !mop.GetIsKicked()){
+		if(collider.gameObject.name == "Mop" && mop.GetPowerUpActive() == PowerUpActive.None && !mop.GetIsKicked()){
 			collider.gameObject.SendMessage("EnemyDamage");
 			missionManagerScript.DamageCount(enemyType);
 		}

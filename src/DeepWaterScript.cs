@@ -35,7 +35,7 @@ public class DeepWaterScript : MonoBehaviour {
 
 			// Without a power-up, entering hurts the mop at once; with one, the counter is reset
 			// so damage resumes as soon as the power-up ends.
-			if(mopScript.GetPowerUpActive() == MopPowerUp.None){
+			if(mopScript.GetPowerUpActive() == PowerUpActive.None){
 				mopScript.SendMessage("DeepWaterDamage");
 				missionManagerScript.DamageCount(enemyType);
 				
@@ -51,7 +51,7 @@ public class DeepWaterScript : MonoBehaviour {
 
 		if(collider.gameObject.name == "Mop"){
 		
-			if(mopScript.GetPowerUpActive() == MopPowerUp.None){
+			if(mopScript.GetPowerUpActive() == PowerUpActive.None){
 				// Damage repeats every 200 physics stay callbacks: the counter goes from 1 up to
 				// 200 and then fires again.
 				if(counter == countToDamage || counter == 0){

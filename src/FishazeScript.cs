@@ -112,7 +112,7 @@ public class FishazeScript : MonoBehaviour {
 		}else if(collider.gameObject.name == "Mop"){
 
 			// Touching the mop while the mop is dead kills the fish instead of dealing damage.
-			if(mop.GetMopStatus() == MopStatus.isDead){
+			if(mop.GetMopStatus() == MopStatus.isExploiting){
 				Die();
 			}else{
 				if(!mop.GetIsKicked()){

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
-using ixririx;
 
 /// <summary>
 /// Finds labels tagged "LocalizableText" and swaps their text, used as a key, for the translated

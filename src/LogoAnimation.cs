@@ -1,5 +1,4 @@
 using UnityEngine;
-using ixririx;
 
 /// <summary>
 /// Runs the title intro: the enemy walks, the camera pans, then the logo and mop appear and the

@@ -199,7 +199,7 @@ public class MainScreenManager : MonoBehaviour {
                         buttonSelected = hit.collider.gameObject.GetComponent<ButtonsSelection>();
                         // Once goMissionsMenu is set, further play clicks are ignored, so the
                         // scene load is not requested twice.
-                        if (buttonSelected.option == ButtonsSelection.idOption.create && !goMissionsMenu)
+                        if (buttonSelected.option == ButtonsSelection.idOption.play && !goMissionsMenu)
                         {
                             buttonPlay();
                         }

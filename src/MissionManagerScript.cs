@@ -3,6 +3,8 @@ using System;
 using System.Xml;
 using System.Linq;
 
+public enum MissionStatus { isNotPlaying = 0, isPlaying, isPaused, isFinished, isFailed, isRestarted, isLoading };
+
 /// <summary>
 /// Tracks one mission's objectives: event methods bump per-type counters, then LookTheObjectives
 /// compares them against each pending ObjectiveScript goal on this same GameObject.

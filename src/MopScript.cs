@@ -2,6 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
+public enum MopStatus { isIdle, isRunning, isJumping, isJumpingWall, isLanding, isFalling, isClimbing, isHanging, isSliding, isFloating, isSwimming, isWaterStumbling, isAttackingInWater, isStumbling, isCrashing, isExploiting, isRotating, isFlying, isSaluting, isWaiting, damaged };
+public enum PowerUpActive { None, Energy, Magnet, Shield };
+
 public class MopScript : MonoBehaviour 
 {
 	private GameObject mopGameObject;

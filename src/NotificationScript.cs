@@ -1,5 +1,8 @@
 using UnityEngine;
 
+public enum NotifierStatus { isHiding = 0, isShowing };
+public enum NotifierType { Progress, Completed };
+
 /// <summary>
 /// Sliding notice panel for objective progress and completion. It hides itself after a delay.
 /// </summary>

@@ -78,7 +78,7 @@ public class SceneChangeManager : MonoBehaviour
         
         // Demo builds only advance while Mission is at most levelsUnlocked; past that, they return
         // to the missions scene.
-        if (GamePlay.version != Version.Demo)
+        if (GamePlay.version != Version.DEMO)
         {
 			if( !Application.CanStreamedLevelBeLoaded(scene) ){ //Is an independent mission?
 				scene = "Level_" + GlobalVariables.Zone + "_" + GlobalVariables.Mission + " R";

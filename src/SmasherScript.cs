@@ -51,7 +51,7 @@ public class SmasherScript : MonoBehaviour {
     }
     void OnTriggerEnter2D(Collider2D collider) {
         // Contact hurts the mop only when no power-up is active and the mop is not being kicked.
-        if (collider.gameObject.name == "Mop" && mop.GetPowerUpActive() == PowerUpActive.noneActive && mop.GetIsKicked() == false) {
+        if (collider.gameObject.name == "Mop" && mop.GetPowerUpActive() == PowerUpActive.None && mop.GetIsKicked() == false) {
             collider.gameObject.SendMessage("EnemyDamage");
             missionManagerScript.DamageCount(enemyType);
         }

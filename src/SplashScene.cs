@@ -10,7 +10,7 @@ public class SplashScene : MonoBehaviour {
     void Start()
     {
         // Demo builds unlock 3 levels and other builds unlock 10.
-        if (GamePlay.version == Version.Demo) {
+        if (GamePlay.version == Version.DEMO) {
 			GlobalVariables.levelsUnlocked = 3;
 			GlobalVariables.Version = "D";
 		}else{

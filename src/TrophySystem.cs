@@ -231,11 +231,11 @@ public class TrophySystem : MonoBehaviour
             ObjectiveScript currentObjective = objectives[i];
             if (currentObjective.objectiveType == ObjectiveType.Eliminate)
             {
-                if (enemyType == currentObjective.enemyType || currentObjective.enemyType == EnemyType.MISSION_ALL)
+                if (enemyType == currentObjective.enemyType || currentObjective.enemyType == EnemyType.Any)
                 {
                     {
                         // The counter is indexed by the objective's enemy type, not the killed
-                        // type. For a MISSION_ALL objective, that is the MISSION_ALL slot. The
+                        // type. For an Any objective, that is the Any slot. The
                         // count must exceed the goal: with a goal of 10, it takes 11.
                         total = enemyTypeCounter[(int)currentObjective.enemyType];
                         if (total > currentObjective.goal)
@@ -547,14 +547,14 @@ public class TrophySystem : MonoBehaviour
         {
             case 0:
                 Debug.Log("Crazy Good");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_CRAZY_GOOD", 100.0f, (bool success) =>
                     {
                         return;
                     });
                 }
-                else if (GamePlay.androidversion == AndroidVersion.amazon)
+                else if (GamePlay.androidversion == AndroidVersion.AmazonAppStore)
                 {
                     AGSAchievementsClient.UpdateAchievementProgress("crazygood", 100.0f);
                 }
@@ -562,7 +562,7 @@ public class TrophySystem : MonoBehaviour
 
             case 1:
                 Debug.Log("You Need An Upgrade");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_YOU_NEED_AN_UPGRADE", 100.0f, (bool success) =>
                     {
@@ -573,14 +573,14 @@ public class TrophySystem : MonoBehaviour
 
             case 2:
                 Debug.Log("A Screw Loose");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_A_SCREW_LOOSE", 100.0f, (bool success) =>
                     {
                         return;
                     });
                 }
-                else if (GamePlay.androidversion == AndroidVersion.amazon)
+                else if (GamePlay.androidversion == AndroidVersion.AmazonAppStore)
                 {
                     	AGSAchievementsClient.UpdateAchievementProgress("ascrewloose", 100.0f);
                 }
@@ -588,14 +588,14 @@ public class TrophySystem : MonoBehaviour
 
             case 3:
                 Debug.Log("Ready for Everest");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_READY_FOR_EVEREST", 100.0f, (bool success) =>
                     {
                         return;
                     });
                 }
-                else if (GamePlay.androidversion == AndroidVersion.amazon)
+                else if (GamePlay.androidversion == AndroidVersion.AmazonAppStore)
                 {
                     AGSAchievementsClient.UpdateAchievementProgress("readyforeverest", 100.0f);
                 }
@@ -603,14 +603,14 @@ public class TrophySystem : MonoBehaviour
 
             case 4:
                 Debug.Log("You Have an Addiction");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_YOU_HAVE_AN_ADDICTION", 100.0f, (bool success) =>
                     {
                         return;
                     });
                 }
-                else if (GamePlay.androidversion == AndroidVersion.amazon)
+                else if (GamePlay.androidversion == AndroidVersion.AmazonAppStore)
                 {
                     AGSAchievementsClient.UpdateAchievementProgress("youhaveanaddiction", 100.0f);
                 }
@@ -618,14 +618,14 @@ public class TrophySystem : MonoBehaviour
 
             case 5:
                 Debug.Log("Psychopath");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_PSYCHOPATH", 100.0f, (bool success) =>
                     {
                         return;
                     });
                 }
-                else if (GamePlay.androidversion == AndroidVersion.amazon)
+                else if (GamePlay.androidversion == AndroidVersion.AmazonAppStore)
                 {
                     AGSAchievementsClient.UpdateAchievementProgress("psychopath", 100.0f);
                 }
@@ -633,7 +633,7 @@ public class TrophySystem : MonoBehaviour
 
             case 6:
                 Debug.Log("Persistent");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_PERSISTENT", 100.0f, (bool success) =>
                     {
@@ -644,7 +644,7 @@ public class TrophySystem : MonoBehaviour
 
             case 7:
                 Debug.Log("That is not water");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_THAT_IS_NOT_WATER", 100.0f, (bool success) =>
                     {
@@ -655,14 +655,14 @@ public class TrophySystem : MonoBehaviour
 
             case 8:
                 Debug.Log("Lazy Machine");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_LAZY_MACHINE", 100.0f, (bool success) =>
                     {
                         return;
                     });
                 }
-                else if (GamePlay.androidversion == AndroidVersion.amazon)
+                else if (GamePlay.androidversion == AndroidVersion.AmazonAppStore)
                 {
                     AGSAchievementsClient.UpdateAchievementProgress("lazymachine", 100.0f);
                 }
@@ -670,7 +670,7 @@ public class TrophySystem : MonoBehaviour
 
             case 9:
                 Debug.Log("Self Love");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_SELF_LOVE", 100.0f, (bool success) =>
                     {
@@ -681,7 +681,7 @@ public class TrophySystem : MonoBehaviour
 
             case 10:
                 Debug.Log("Explosion Fever");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_EXPLOSION_FEVER", 100.0f, (bool success) =>
                     {
@@ -692,7 +692,7 @@ public class TrophySystem : MonoBehaviour
 
             case 11:
                 Debug.Log("More Than Clean");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_MORE_THAN_CLEAN", 100.0f, (bool success) =>
                     {
@@ -703,7 +703,7 @@ public class TrophySystem : MonoBehaviour
 
             case 12:
                 Debug.Log("Recycling Machine");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_RECYCLING_MACHINE", 100.0f, (bool success) =>
                     {
@@ -714,7 +714,7 @@ public class TrophySystem : MonoBehaviour
 
             case 13:
                 Debug.Log("Super Marine");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_SUPER_MARINE", 100.0f, (bool success) =>
                     {
@@ -725,7 +725,7 @@ public class TrophySystem : MonoBehaviour
 
             case 14:
                 Debug.Log("Trash Vaccine");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_TRASH_VACCINE", 100.0f, (bool success) =>
                     {
@@ -736,7 +736,7 @@ public class TrophySystem : MonoBehaviour
 
             case 15:
                 Debug.Log("Made It All Green");
-                if (GamePlay.androidversion == AndroidVersion.google)
+                if (GamePlay.androidversion == AndroidVersion.GooglePlay)
                 {
                     Social.ReportProgress("ACHIEVEMENT_ID_MADE_IT_ALL_GREEN", 100.0f, (bool success) =>
                     {

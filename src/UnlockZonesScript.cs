@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum UnlockZones { None = 0, Zone1, Zone2, Zone3, Zone4, Zone5, ResetGame };
+
 public class UnlockZonesScript : MonoBehaviour
 {
     public UnlockZones unlockZones;

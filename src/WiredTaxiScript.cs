@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public enum Direction { Up, Down, Left, Right };
+
 public class WiredTaxiScript : MonoBehaviour {
     public Direction direction;
 

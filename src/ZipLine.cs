@@ -3,6 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 
 
+public enum ZipLineDirection { Free, Left, Right };
+
 /*
  * DESC: Zip lines are lines that MOP can hang from in order to basically pull himself to the next line.
  * Zip lines will take in two point GameObjects and a LineRenderer on an EdgeCollider2D. The zip line will recieve

@@ -1,6 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+public enum ZipLineDirection2 { Free, Left, Right };
+
 /*
  * DESC: Zip Line 2 Script for some zip lines (to maintain consistency and make the game easier)
  */
