@@ -377,7 +377,7 @@ namespace UnityEngine
 
 		public void Play()
 		{
-			if (clip == null) { Debug.LogWarning("AudioSource: no clip to play"); return; }
+			if (clip == null) return;
 			playing = true; paused = false; elapsed = 0;
 		}
 
