@@ -423,17 +423,21 @@ public class GameAudio : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only the flag changes here; music already playing keeps on, and the flag is checked the next
-	/// time MusicPlay runs.
+	/// The flag is saved; music already playing keeps on, and the flag is checked the next time
+	/// MusicPlay runs.
 	/// </summary>
 	public static void MusicMute(bool mute)
 	{
 		isMusicMute = mute;
+		PlayerPrefs.SetInt("MusicOn", mute ? 1 : 0);
+		PlayerPrefs.Save();
 	}
 	
 	public static void SFXMute(bool mute)
 	{
 		isSFXMute = mute;
+		PlayerPrefs.SetInt("SFXOn", mute ? 1 : 0);
+		PlayerPrefs.Save();
 	}
 	
 	/// <summary>

@@ -17,7 +17,12 @@ public abstract class GameTest : IDisposable
 	{
 		Environment.SetEnvironmentVariable("UNITY_PLAYERPREFS", prefsFile);
 		Engine.Reset();
+		// The game's static state as a new process has it.
 		SplashScene.language = null;
+		GameAudio.isPaused = false;
+		MissionManagerScript.missionStatus = MissionStatus.isPlaying;
+		GlobalVariables.Zone = 0;
+		GlobalVariables.Mission = 0;
 	}
 
 	public void Dispose() { File.Delete(prefsFile); }
