@@ -11,6 +11,7 @@ public class GameCenter : MonoBehaviour
 
 	void Start ()
 	{
+		Social.localUser.Authenticate (ProcessAuthentication);
 	}
 
 

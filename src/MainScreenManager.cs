@@ -427,6 +427,8 @@ public class MainScreenManager : MonoBehaviour {
     }
     void defineSocialButtons()
     {
+        showAchievementsButton = true;
+        getVisibilityButton();
     }
 
     void getVisibilityButton()

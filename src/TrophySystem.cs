@@ -143,12 +143,12 @@ public class TrophySystem : MonoBehaviour
     }
 
     /// <summary>
-    /// Ids 0 to 15 line up with the cases of SetAndroidTrophy. This method itself only writes the
-    /// id to the log.
+    /// Ids 0 to 15 line up with the cases of SetAndroidTrophy, which reports them to the store.
     /// </summary>
     public static void awardAchievement(int achievement)
     {
         Debug.Log("Unlock Achievement: " + achievement);
+        SetAndroidTrophy(achievement);
     }
 
     public static void CleanMissionTrophy()
@@ -179,7 +179,7 @@ public class TrophySystem : MonoBehaviour
         }
         else
         {
-
+            FailTrophyProgress(Total);
         }
 
         PlayerPrefs.SetInt("T001Z" + GlobalVariables.Zone + "M" + GlobalVariables.Mission + "F", Total);
@@ -264,6 +264,7 @@ public class TrophySystem : MonoBehaviour
             awardAchievement(6);
             Debug.Log("Persistente");
         }
+        PersistentProgressTrophy(repeatNum);
 
         PlayerPrefs.SetInt("T006Z" + GlobalVariables.Zone + "M" + GlobalVariables.Mission + "R", repeatNum);
 
@@ -279,6 +280,7 @@ public class TrophySystem : MonoBehaviour
             awardAchievement(7);
             Debug.Log("¡Eso no es agua!");
         }
+        PoolTrophyProgress(poolNum);
 
         PlayerPrefs.SetInt("T007P", poolNum);
 
@@ -312,6 +314,7 @@ public class TrophySystem : MonoBehaviour
             awardAchievement(9);
             Debug.Log("Amor propio");
         }
+        SelfLoveProgress(total);
     }
 
     private void BombTrophy()
@@ -323,6 +326,7 @@ public class TrophySystem : MonoBehaviour
             awardAchievement(10);
             Debug.Log("¡Fiebre por los explosivos!");
         }
+        BombTrophyProgress(bombNum);
 
         PlayerPrefs.SetInt("T010Z" + GlobalVariables.Zone + "M" + GlobalVariables.Mission + "B", bombNum);
 
@@ -493,6 +497,7 @@ public class TrophySystem : MonoBehaviour
         // Integer division truncates. For example, 11 points over 12 objectives gives 1100 / 12 =
         // 91, so every objective must be full to reach 100.
         int percentage = (completedObjectives * 100) / totalObjectives;
+        ProgressZones(zone, percentage);
 
         // All five zones are scanned, but the zone trophy is awarded only for the zone currently
         // being played.

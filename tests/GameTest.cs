@@ -23,6 +23,8 @@ public abstract class GameTest : IDisposable
 		MissionManagerScript.missionStatus = MissionStatus.isPlaying;
 		GlobalVariables.Zone = 0;
 		GlobalVariables.Mission = 0;
+		GameCenter.achievementDescriptions = null;
+		GameCenter.loadedAchievements = null;
 	}
 
 	public void Dispose() { File.Delete(prefsFile); }

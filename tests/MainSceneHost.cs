@@ -13,8 +13,6 @@ public class MainSceneHost
 		LogoAnimation.skipIntro = false;
 		enemyCrushed.canMove = true;
 		enemyCrushed.callCamera = false;
-		GameCenter.achievementDescriptions = null;
-		GameCenter.loadedAchievements = null;
 		Engine.Build(() =>
 		{
 			cameras = new GameObject("Cameras", typeof(Camera), typeof(Animation), typeof(BoxCollider));
