@@ -439,7 +439,7 @@ public class MissionsSceneManager : MonoBehaviour
             GameObject.Find("World").transform.Find("ZoneIndicator").transform.Find(string.Empty + selectedZone).transform.Find("indicator").gameObject.transform.localScale = startScale;
         }
 
-        if (lastButtonSelected >= 0 && lastButtonSelected < 4)
+        if (lastButtonSelected >= 0 && lastButtonSelected < 5)
         {
             PlayerPrefs.SetInt("ZoneID", lastButtonSelected + 1);
             PlayerPrefs.Save();

@@ -42,6 +42,35 @@ public abstract class GameTest : IDisposable
 		return Make(name, parent, tag).AddComponent<T>();
 	}
 
+	/// <summary>A key pressed in one frame and released in the next.</summary>
+	protected static void Press(KeyCode key)
+	{
+		Engine.keys.Add(key);
+		Engine.Frame();
+		Engine.keys.Remove(key);
+		Engine.Frame();
+	}
+
+	/// <summary>An axis pushed in one frame and let go in the next.</summary>
+	protected static void Push(string axis, float value)
+	{
+		Engine.axes[axis] = value;
+		Engine.Frame();
+		Engine.axes[axis] = 0;
+		Engine.Frame();
+	}
+
+	/// <summary>A click with the mouse on an object as the camera sees it, pressed in one frame
+	/// and released in the next.</summary>
+	public static void Click(GameObject camera, GameObject target)
+	{
+		Engine.mousePosition = camera.GetComponent<Camera>().WorldToScreenPoint(target.transform.position);
+		Engine.mouseButtons[0] = true;
+		Engine.Frame();
+		Engine.mouseButtons[0] = false;
+		Engine.Frame();
+	}
+
 	protected static string[] Logged(LogType type)
 	{
 		return Debug.history.Where(e => e.Key == type).Select(e => e.Value).ToArray();

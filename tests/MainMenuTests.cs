@@ -3,22 +3,6 @@ using Xunit;
 
 public class MainMenuTests : GameTest
 {
-	static void Press(KeyCode key)
-	{
-		Engine.keys.Add(key);
-		Engine.Frame();
-		Engine.keys.Remove(key);
-		Engine.Frame();
-	}
-
-	static void Push(string axis, float value)
-	{
-		Engine.axes[axis] = value;
-		Engine.Frame();
-		Engine.axes[axis] = 0;
-		Engine.Frame();
-	}
-
 	[Fact]
 	public void IntroWalksTheEnemyDropsTheTowerPansAndBringsInTheLogoMopAndPulsingButtons()
 	{

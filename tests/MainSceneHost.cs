@@ -42,10 +42,7 @@ public class MainSceneHost
 			new GameObject("FallStructures", typeof(Rigidbody2D));
 			bridge = new GameObject("Bridge", typeof(BoxCollider2D)) { tag = "Bridge" };
 			tower = new GameObject("Tower", typeof(BoxCollider2D)) { tag = "Tower" };
-			GameObject loading = new GameObject("Loading", typeof(LoadingScript)) { tag = "Loading" };
-			pictureScreen = Child("PictureScreen", loading);
-			Child("Load", pictureScreen, typeof(tk2dSpriteAnimator));
-			pictureScreen.SetActive(false);
+			pictureScreen = LoadingHost.Build().transform.Find("PictureScreen").gameObject;
 			androidButton = new GameObject("AchievementsAndroid");
 			Child("Icon", androidButton, typeof(SpriteRenderer));
 			manager = new GameObject("MainScreenManager").AddComponent<MainScreenManager>();
@@ -73,15 +70,7 @@ public class MainSceneHost
 		return button;
 	}
 
-	/// <summary>A click with the mouse on an object, pressed in one frame and released in the next.</summary>
-	public void Click(GameObject target)
-	{
-		Engine.mousePosition = cameras.GetComponent<Camera>().WorldToScreenPoint(target.transform.position);
-		Engine.mouseButtons[0] = true;
-		Engine.Frame();
-		Engine.mouseButtons[0] = false;
-		Engine.Frame();
-	}
+	public void Click(GameObject target) { GameTest.Click(cameras, target); }
 
 	/// <summary>Skips the intro after its first second and runs until the buttons have come in.</summary>
 	public void SkipIntro()
