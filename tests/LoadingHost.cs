@@ -1,10 +1,10 @@
 using UnityEngine;
 
 /// <summary>The object tagged "Loading" with its picture screen and its tip screen, and the ten
-/// tips tagged "InfoScreen", as LoadingScript looks them up.</summary>
+/// tips tagged "InfoScreen", as LoadingScript and InfoSceneScript look them up.</summary>
 public static class LoadingHost
 {
-	public static LoadingScript Build(Transform parent = null)
+	public static GameObject Build(Transform parent = null)
 	{
 		GameObject loading = new GameObject("Loading") { tag = "Loading" };
 		loading.transform.parent = parent;
@@ -18,10 +18,13 @@ public static class LoadingHost
 		MainSceneHost.Child("Load", anchor, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
 		for (int i = 0; i < 10; i++)
 		{
-			GameObject tip = MainSceneHost.Child("Tip" + i, info, typeof(tk2dTextMesh));
+			GameObject tip = MainSceneHost.Child("Tip" + i, info);
 			tip.tag = "InfoScreen";
+			tk2dTextMesh text = MainSceneHost.Child("Text", tip, typeof(tk2dTextMesh)).GetComponent<tk2dTextMesh>();
+			text.tag = "LocalizableText";
+			text.text = "StartPlayKey";
 		}
 		info.SetActive(false);
-		return loading.AddComponent<LoadingScript>();
+		return loading;
 	}
 }

@@ -42,7 +42,7 @@ public class MainSceneHost
 			new GameObject("FallStructures", typeof(Rigidbody2D));
 			bridge = new GameObject("Bridge", typeof(BoxCollider2D)) { tag = "Bridge" };
 			tower = new GameObject("Tower", typeof(BoxCollider2D)) { tag = "Tower" };
-			pictureScreen = LoadingHost.Build().transform.Find("PictureScreen").gameObject;
+			pictureScreen = LoadingHost.Build().AddComponent<LoadingScript>().transform.Find("PictureScreen").gameObject;
 			androidButton = new GameObject("AchievementsAndroid");
 			Child("Icon", androidButton, typeof(SpriteRenderer));
 			manager = new GameObject("MainScreenManager").AddComponent<MainScreenManager>();

@@ -64,7 +64,7 @@ public class MissionsHost
 
 			back = MainSceneHost.Child("back", MainSceneHost.Child("Back", MainSceneHost.Child("BackAnchor", cameras)), typeof(SpriteRenderer), typeof(BoxCollider), typeof(MissionsSelection));
 			back.GetComponent<MissionsSelection>().option = MissionsSelection.idOption.exitZones;
-			LoadingHost.Build();
+			LoadingHost.Build().AddComponent<LoadingScript>();
 
 			manager = new GameObject("MissionsSceneManager").AddComponent<MissionsSceneManager>();
 			manager.tooltip = tooltip.transform;
