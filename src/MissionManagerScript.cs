@@ -66,6 +66,7 @@ public class MissionManagerScript : MonoBehaviour {
         // Order of GetComponents defines objective numbering 1..n used in the XML tags and
         // PlayerPrefs keys, so reordering components remaps saved progress.
         objectives = GetComponents<ObjectiveScript>();
+        LoadObjectiveStatus();
 
         // Creamos el array de status
         objectivesStatus = new ObjectiveStatus[objectives.Length];

@@ -7,7 +7,7 @@ public class AchievementsTests : GameTest
 	[Fact]
 	public void TenFailuresAtOneMissionAndACleanFinishAreAwardedAndReportedToTheStore()
 	{
-		LevelHost level = new LevelHost(1, 2, () => new GameObject("TrophySystem", typeof(TrophySystem)));
+		LevelHost level = new LevelHost(1, 2);
 		Engine.Run(1.1f);
 		Assert.Equal(MissionStatus.isPlaying, MissionManagerScript.missionStatus);
 		TrophySystem.CleanMissionTrophy();
@@ -37,7 +37,7 @@ public class AchievementsTests : GameTest
 		try
 		{
 			AGSClient.Init(false, true, false);
-			LevelHost level = new LevelHost(1, 2, () => new GameObject("TrophySystem", typeof(TrophySystem)));
+			LevelHost level = new LevelHost(1, 2);
 			Engine.Run(1.1f);
 			LevelHost.Status(MissionStatus.isFailed);
 			LevelHost.Status(MissionStatus.isRestarted);

@@ -1,15 +1,21 @@
 using UnityEngine;
 
 /// <summary>A mission's level as the scripts look it up: the MissionManager with its objectives,
-/// the HealthBar, the Notification panel, the water particles and a Mop from the prefab.</summary>
+/// the HealthBar, the Notification panel, the water particles, a Mop from the prefab, the level's
+/// interface and the TrophySystem.</summary>
 public class LevelHost
 {
 	public MissionManagerScript manager;
 	public HealthBarScript healthBar;
 	public NotificationScript notification;
-	public GameObject mop;
+	public GameObject mop, cameras, background, briefing, pauseMenu, pauseButton;
 
 	public LevelHost(int zone, int mission, System.Action more = null)
+		: this(zone, mission, more, (ObjectiveType.Collect, ObjectType.TrashItem, 2), (ObjectiveType.Eliminate, ObjectType.Enemy, 1), (ObjectiveType.Maintain, ObjectType.Health, 2))
+	{
+	}
+
+	public LevelHost(int zone, int mission, System.Action more, params (ObjectiveType type, ObjectType objectType, int goal)[] objectives)
 	{
 		GlobalVariables.isBossScene = false;
 		MissionManagerScript.missionStatus = MissionStatus.isNotPlaying;
@@ -34,17 +40,52 @@ public class LevelHost
 			MainSceneHost.Child("DiveParticle_B", water, typeof(ParticleSystem));
 
 			GameObject missionManager = new GameObject("MissionManager");
-			Objective(missionManager, ObjectiveType.Collect, ObjectType.TrashItem, 2);
-			Objective(missionManager, ObjectiveType.Eliminate, ObjectType.Enemy, 1);
-			Objective(missionManager, ObjectiveType.Maintain, ObjectType.Health, 2);
+			foreach (var objective in objectives) Objective(missionManager, objective.type, objective.objectType, objective.goal);
 			manager = missionManager.AddComponent<MissionManagerScript>();
 			manager.Zone = zone;
 			manager.Mission = mission;
 
 			mop = (GameObject)Object.Instantiate(Resources.Load("Prefabs/Mop"));
 			mop.name = "Mop";
+			BuildInterface();
+			new GameObject("TrophySystem", typeof(TrophySystem));
 			more?.Invoke();
 		});
+	}
+
+	/// <summary>The level's interface under Cameras/CameraInterface: the background, the briefing,
+	/// the pause menu and its button, and the Loading object.</summary>
+	void BuildInterface()
+	{
+		cameras = new GameObject("Cameras", typeof(Camera));
+		cameras.transform.position = new Vector3(0, 0, -10);
+		GameObject ui = MainSceneHost.Child("CameraInterface", cameras);
+		background = MainSceneHost.Child("BackgroundGameMenu", ui);
+		background.SetActive(false);
+
+		briefing = MainSceneHost.Child("MissionObjectives", ui, typeof(BoxCollider2D));
+		GameObject list = MainSceneHost.Child("List", briefing);
+		foreach (string text in new[] { "MissionText", "ObjectivesText", "PlayText" })
+			MainSceneHost.Child(text, list, typeof(tk2dTextMesh));
+		for (int i = 1; i <= 6; i++)
+		{
+			GameObject row = MainSceneHost.Child("Objective" + i, list);
+			MainSceneHost.Child("Icon", row, typeof(tk2dSprite));
+			MainSceneHost.Child("Description", row, typeof(tk2dTextMesh));
+		}
+		briefing.AddComponent<MissionObjectivesScript>();
+
+		pauseMenu = MainSceneHost.Child("PauseMenu", ui, typeof(Animation));
+		pauseMenu.tag = "PauseMenu";
+		MainSceneHost.Child("MissionText", pauseMenu, typeof(tk2dTextMesh));
+		MainSceneHost.Child("ContinueButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), typeof(ContinueButtonSprite));
+		MainSceneHost.Child("RestartButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), typeof(RestartButtonSprite));
+		MainSceneHost.Child("LevelsButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), typeof(LevelsButtonSprite));
+		MainSceneHost.Child("MusicButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), typeof(MusicButtonScript));
+		MainSceneHost.Child("SoundButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), typeof(SoundButtonScript));
+		pauseMenu.AddComponent<PauseMenuScript>();
+		pauseButton = MainSceneHost.Child("PauseButton", ui, typeof(MeshRenderer), typeof(BoxCollider2D), typeof(PauseButtonScript));
+		LoadingHost.Build(ui.transform).AddComponent<LoadingScript>();
 	}
 
 	static void Objective(GameObject missionManager, ObjectiveType type, ObjectType objectType, int goal)
