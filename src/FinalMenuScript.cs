@@ -33,6 +33,8 @@ public class FinalMenuScript : MonoBehaviour {
 	private bool isButtonPress;
 	//Variavel do código utilizado para chamar o painel de Anúncios do Admob
 	private InterstitialAd interstitial;
+	//Id of the interstitial's ad unit, set on the scene's object
+	public string adUnitId;
 
 	/// <summary> 
 	/// Metódo da unity executado apenas uma vez no inicio do GameObject na cena. 
@@ -285,17 +287,21 @@ public class FinalMenuScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Start calls this through Invoke 0.5 s after startup; the body is empty, so the interstitial
-	/// field is never set.
+	/// Start calls this through Invoke 0.5 s after startup; it asks the ad service for an
+	/// interstitial.
 	/// </summary>
 	private void RequestInterstitial() {
+		interstitial = new InterstitialAd(adUnitId);
+		interstitial.LoadAd(new AdRequest.Builder().Build());
 	}
 
 	/// <summary>
-	/// Corrotina que espera um segundo.
+	/// Corrotina que espera um segundo e mostra o anúncio, se ele carregou.
 	/// </summary>
 	private IEnumerator ShowAds() {
-		// This only waits one second and then ends.
 		yield return new WaitForSeconds(1.0f);
+		if(interstitial != null && interstitial.IsLoaded()) {
+			interstitial.Show();
+		}
 	}
 }

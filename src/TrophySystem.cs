@@ -131,6 +131,7 @@ public class TrophySystem : MonoBehaviour
                 {
                     RepeatTrophy();
                     FullBatteryTrophy();
+                    TimerAds();
                 }
                 break;
             case MissionStatus.isNotPlaying:

@@ -8,7 +8,7 @@ public class LevelHost
 	public MissionManagerScript manager;
 	public HealthBarScript healthBar;
 	public NotificationScript notification;
-	public GameObject mop, cameras, background, briefing, pauseMenu, pauseButton;
+	public GameObject mop, cameras, background, briefing, pauseMenu, pauseButton, finalMenu, endMenu, objectivesList;
 
 	public LevelHost(int zone, int mission, System.Action more = null)
 		: this(zone, mission, more, (ObjectiveType.Collect, ObjectType.TrashItem, 2), (ObjectiveType.Eliminate, ObjectType.Enemy, 1), (ObjectiveType.Maintain, ObjectType.Health, 2))
@@ -85,7 +85,51 @@ public class LevelHost
 		MainSceneHost.Child("SoundButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), typeof(SoundButtonScript));
 		pauseMenu.AddComponent<PauseMenuScript>();
 		pauseButton = MainSceneHost.Child("PauseButton", ui, typeof(MeshRenderer), typeof(BoxCollider2D), typeof(PauseButtonScript));
-		LoadingHost.Build(ui.transform).AddComponent<LoadingScript>();
+		GameObject loading = LoadingHost.Build(ui.transform);
+		loading.AddComponent<LoadingScript>();
+		BuildFinalMenu(ui, loading.transform.Find("InfoScreen/Anchor/ContinueButton").gameObject);
+	}
+
+	/// <summary>The end of the mission: the results list, the end menu with its buttons and key,
+	/// and the pad controller on Cameras.</summary>
+	void BuildFinalMenu(GameObject ui, GameObject loadingContinue)
+	{
+		finalMenu = MainSceneHost.Child("FinalMenu", ui);
+		finalMenu.tag = "FinalMenu";
+		endMenu = MainSceneHost.Child("EndMenu", finalMenu, typeof(Animation));
+		MainSceneHost.Child("MissionText", endMenu, typeof(tk2dTextMesh));
+		GameObject next = MainSceneHost.Child("NextButton", endMenu, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(ContinueButtonSprite));
+		GameObject missions = MainSceneHost.Child("MissionsButton", endMenu, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(LevelsButtonSprite));
+		GameObject restart = MainSceneHost.Child("RestartButton", endMenu, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(RestartButtonSprite));
+		GameObject key = MainSceneHost.Child("KeyPass", endMenu, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D));
+		foreach (string part in new[] { "Shine", "KeyComplete" }) MainSceneHost.Child(part, key, typeof(MeshRenderer), typeof(tk2dSprite));
+		MainSceneHost.Child("TextMesh", key, typeof(MeshRenderer), typeof(tk2dTextMesh));
+		GameObject pieces = MainSceneHost.Child("KeyPieces", key);
+		for (int i = 1; i <= 5; i++) MainSceneHost.Child("KeyPiece" + i, pieces, typeof(MeshRenderer), typeof(tk2dSprite));
+		MainSceneHost.Child("Text", MainSceneHost.Child("Info", key, typeof(MeshRenderer), typeof(tk2dSprite)), typeof(MeshRenderer), typeof(tk2dTextMesh));
+		key.AddComponent<KeyPassScript>();
+
+		objectivesList = MainSceneHost.Child("ObjectivesList", finalMenu, typeof(Animation));
+		GameObject list = MainSceneHost.Child("List", objectivesList, typeof(Animation));
+		MainSceneHost.Child("Text", MainSceneHost.Child("Title", list), typeof(tk2dTextMesh));
+		for (int i = 1; i <= 6; i++)
+		{
+			GameObject row = MainSceneHost.Child("Objective" + i, list);
+			MainSceneHost.Child("Icon", row, typeof(tk2dSprite), typeof(Animation));
+			MainSceneHost.Child("Description", row, typeof(tk2dTextMesh));
+		}
+		GameObject status = MainSceneHost.Child("Status", list);
+		MainSceneHost.Child("Icon", status, typeof(tk2dSprite));
+		MainSceneHost.Child("StatusText", status, typeof(tk2dTextMesh));
+		objectivesList.AddComponent<ObjectivesListScript>();
+		finalMenu.AddComponent<FinalMenuScript>();
+
+		AmazonFireTVController pad = cameras.AddComponent<AmazonFireTVController>();
+		pad.finalMissions = missions;
+		pad.finalNext = next;
+		pad.finalRestart = restart;
+		pad.nextMission = loadingContinue;
+		pad.EndMenu = endMenu;
 	}
 
 	static void Objective(GameObject missionManager, ObjectiveType type, ObjectType objectType, int goal)

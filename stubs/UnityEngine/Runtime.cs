@@ -78,6 +78,7 @@ namespace UnityEngine
 			PlayerPrefs.Load();
 			Social.Reset();
 			AGSClient.Reset();
+			GoogleMobileAds.Api.InterstitialAd.Reset();
 		}
 
 		/// <summary>What builds a scene's objects when the level of that name loads.</summary>
