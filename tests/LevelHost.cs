@@ -59,7 +59,9 @@ public class LevelHost
 	{
 		cameras = new GameObject("Cameras", typeof(Camera));
 		cameras.transform.position = new Vector3(0, 0, -10);
+		// The interface sits far from the level, where the Mop's rays never reach it.
 		GameObject ui = MainSceneHost.Child("CameraInterface", cameras);
+		ui.transform.localPosition = new Vector3(1000, 1000, 10);
 		background = MainSceneHost.Child("BackgroundGameMenu", ui);
 		background.SetActive(false);
 

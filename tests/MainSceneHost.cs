@@ -59,6 +59,7 @@ public class MainSceneHost
 	{
 		GameObject go = new GameObject(name, components);
 		go.transform.parent = parent.transform;
+		go.transform.localPosition = Vector3.zero;
 		return go;
 	}
 

@@ -170,14 +170,23 @@ namespace UnityEngine
 		{
 			if (a.isTrigger || b.isTrigger)
 			{
-				SendToScripts(a.gameObject, "OnTrigger" + phase + "2D", b);
-				SendToScripts(b.gameObject, "OnTrigger" + phase + "2D", a);
+				SendContact(a, "OnTrigger" + phase + "2D", b);
+				SendContact(b, "OnTrigger" + phase + "2D", a);
 			}
 			else
 			{
-				SendToScripts(a.gameObject, "OnCollision" + phase + "2D", new Collision2D(b));
-				SendToScripts(b.gameObject, "OnCollision" + phase + "2D", new Collision2D(a));
+				SendContact(a, "OnCollision" + phase + "2D", new Collision2D(b));
+				SendContact(b, "OnCollision" + phase + "2D", new Collision2D(a));
 			}
+		}
+
+		/// <summary>To the collider's object and, like the engine, to the object of the body it
+		/// belongs to when that is a parent.</summary>
+		static void SendContact(Collider2D self, string message, object arg)
+		{
+			SendToScripts(self.gameObject, message, arg);
+			Rigidbody2D body = self.GetComponentInParent<Rigidbody2D>();
+			if (body != null && body.gameObject != self.gameObject) SendToScripts(body.gameObject, message, arg);
 		}
 
 		/// <summary>Two 3D colliders meet.</summary>
