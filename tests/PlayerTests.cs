@@ -284,13 +284,6 @@ public class PlayerTests : GameTest
 		level.mopScript.SendMessage("Idle");
 		Assert.Equal(MopStatus.isIdle, Status(level));
 
-		// A particle hit on the Mop's 3D child is damage.
-		level.mop.transform.Find("Mop3D").SendMessage("OnParticleCollision", new GameObject("Jet"));
-		Assert.Equal(2, level.healthBar.GetMopLifes());
-		Assert.True(level.mopScript.GetIsKicked());
-		level.mopScript.SendMessage("FullEnergy");
-		Engine.Frame();
-		Assert.Equal(3, level.healthBar.GetMopLifes());
 
 		Press(KeyCode.Space);
 		level.mopScript.SendMessage("SetMopDirection", false);
@@ -299,6 +292,14 @@ public class PlayerTests : GameTest
 		level.mopScript.SendMessage("Saluting");
 		Assert.Equal(MopStatus.isSaluting, Status(level));
 		Assert.True(level.mop.GetComponent<Rigidbody2D>().isKinematic);
+
+		// A particle hit on the Mop's 3D child is damage.
+		level.mop.transform.Find("Mop3D").SendMessage("OnParticleCollision", new GameObject("Jet"));
+		Assert.Equal(2, level.healthBar.GetMopLifes());
+		Assert.True(level.mopScript.GetIsKicked());
+		level.mopScript.SendMessage("FullEnergy");
+		Engine.Frame();
+		Assert.Equal(3, level.healthBar.GetMopLifes());
 	}
 
 	[Fact]
