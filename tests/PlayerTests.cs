@@ -64,10 +64,19 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
-	public void ARampSlidesAWallIsClimbedAndJumpedOff()
+	public void AWallAheadCrashesARampSlidesAWallInTheAirIsClimbedAndJumpedOff()
 	{
 		LevelHost level = Level();
 		Press(KeyCode.Space);
+		GameObject block = new GameObject("Block", typeof(BoxCollider2D));
+		block.transform.position = new Vector3(0.95f, 0.5f, 0);
+		Touch(level, block);
+		Assert.Equal(MopStatus.isCrashing, Status(level));
+		Assert.Equal(-9.5f, Velocity(level).x);
+		Object.DestroyImmediate(block);
+		Engine.Run(1.1f);
+		Assert.Equal(MopStatus.isRunning, Status(level));
+
 		GameObject ramp = new GameObject("RampFloor", typeof(BoxCollider2D));
 		ramp.transform.position = new Vector3(0, -0.5f, 0);
 		Touch(level, ramp);
