@@ -48,7 +48,7 @@ public class SlideRope : MonoBehaviour {
 		collision = false;
 	}
 
-	void DisableCollision(){
+	void DisableZipLine(){
 		collision = false;
 	}
 

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections;
 using System.Collections.Generic;
 
 public enum ZipLineDirection2 { Free, Left, Right };
@@ -198,6 +199,30 @@ public class ZipLine2 : MonoBehaviour
 		}
     }
 
+
+    /*
+     * DESC: Disable the zip line's edge collider and begin the timer to enable it again
+     */
+    void DisableZipLine()
+    {
+        //Disable the zip line
+        edgeCollider2d.enabled = false;
+
+        //Start the coroutine to Enable it again
+        StartCoroutine("EnableZipLine");
+    }
+
+    /*
+     * DESC: Wait 0.01f seconds then enable the zip line's edge collider
+     */
+    IEnumerator EnableZipLine()
+    {
+        //Wait for 0.01f seconds
+        yield return new WaitForSeconds(0.01f);
+
+        //Enable the zip line
+        edgeCollider2d.enabled = true;
+    }
 
     /*
      * DESC: Restarting the game and resetting MOPS hanging variables and restarting the pulley script

@@ -86,7 +86,6 @@ public class AchievementsTests : GameTest
 
 		scene.Click(scene.achievements);
 		Assert.False(scene.panel.activeSelf);
-		Assert.Empty(Logged(LogType.Error));
 	}
 
 	[Fact]

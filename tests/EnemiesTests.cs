@@ -46,7 +46,7 @@ public class EnemiesTests : GameTest
 			drante.AddComponent<EnemyScript>().enemyType = EnemyType.Drante;
 			socker = Enemy<EnemyScript>("Socker", new Vector3(9, 0.5f, 0), EnemyType.Socker);
 			socker.AddComponent<EnemyScript>().enemyType = EnemyType.Socker;
-		}, (ObjectiveType.Eliminate, ObjectType.Enemy, 2), (ObjectiveType.Avoid, ObjectType.Enemy, 1));
+		}, (ObjectiveType.Eliminate, ObjectType.Enemy, 2), (ObjectiveType.Avoid, ObjectType.Enemy, 1), (ObjectiveType.Maintain, ObjectType.Health, 1));
 		Engine.Run(1.1f);
 		level.mop.transform.position = new Vector3(4.2f, 0.5f, 0);
 		Touch(level.mop, drante);
@@ -72,7 +72,7 @@ public class EnemiesTests : GameTest
 		GameObject shield = new GameObject("Shield", typeof(CircleCollider2D));
 		Touch(shield, socker);
 		Assert.Equal("Killed", Clip(socker));
-		Finish(level, ObjectiveStatus.Complete, ObjectiveStatus.Complete);
+		Finish(level, ObjectiveStatus.Complete, ObjectiveStatus.Complete, ObjectiveStatus.Complete);
 
 		LevelHost.Status(MissionStatus.isRestarted);
 		Assert.True(drante.GetComponent<Collider2D>().enabled);
@@ -93,7 +93,7 @@ public class EnemiesTests : GameTest
 			Trigger<BoxCollider2D>(detector).size = new Vector2(4, 1);
 			detector.transform.localPosition = new Vector3(-3, 0, 0);
 			shooter.AddComponent<ShooterEnemyScript>().enemyType = EnemyType.YellowSocker;
-		}, (ObjectiveType.Avoid, ObjectType.Enemy, 1));
+		}, (ObjectiveType.Avoid, ObjectType.Enemy, 1), (ObjectiveType.Maintain, ObjectType.Health, 1), (ObjectiveType.Maintain, ObjectType.Health, 1));
 		Engine.Run(1.1f);
 		level.mop.transform.position = new Vector3(6, 0.5f, 0);
 		Touch(level.mop, detector);
@@ -115,7 +115,7 @@ public class EnemiesTests : GameTest
 		Assert.False(shot.GetComponent<Collider2D>().enabled);
 		Engine.Run(0.2f);
 		Assert.True(shot.GetComponent<Collider2D>().enabled);
-		Finish(level, ObjectiveStatus.Complete);
+		Finish(level, ObjectiveStatus.Complete, ObjectiveStatus.Complete, ObjectiveStatus.Complete);
 	}
 
 	[Fact]
@@ -143,7 +143,7 @@ public class EnemiesTests : GameTest
 				Node("Point" + i, route, typeof(MeshRenderer)).transform.localPosition = new Vector3(i == 1 ? 1 : 0, i == 2 ? 1 : 0, 0);
 			prickles = Enemy<PricklesScript>("Prickles", Vector3.zero, EnemyType.Any, route);
 			prickles.AddComponent<PricklesScript>().enemyType = EnemyType.Drante;
-		}, (ObjectiveType.Eliminate, ObjectType.Enemy, 2), (ObjectiveType.Avoid, ObjectType.Enemy, 2));
+		}, (ObjectiveType.Eliminate, ObjectType.Enemy, 2), (ObjectiveType.Avoid, ObjectType.Enemy, 2), (ObjectiveType.Maintain, ObjectType.Health, 1));
 		Engine.Run(1.1f);
 
 		// Prickles goes from point to point of its parent's route: (1, 0), then (0, 1).
@@ -188,7 +188,7 @@ public class EnemiesTests : GameTest
 		Assert.False(fishaze.transform.Find("AnimatedSprite").GetComponent<Renderer>().enabled);
 		Assert.True(fishaze.transform.Find("Pieces/Part3").GetComponent<Renderer>().enabled);
 		Assert.Equal(0.25f, fishaze.transform.Find("Pieces/Part3").GetComponent<Rigidbody2D>().gravityScale);
-		Finish(level, ObjectiveStatus.Complete, ObjectiveStatus.Complete);
+		Finish(level, ObjectiveStatus.Complete, ObjectiveStatus.Complete, ObjectiveStatus.Complete);
 	}
 
 	[Fact]
@@ -221,7 +221,7 @@ public class EnemiesTests : GameTest
 			deepWater.AddComponent<DeepWaterScript>().enemyType = EnemyType.Drante;
 			deepWater.GetComponent<Collider2D>().isTrigger = true;
 			deepWater.transform.position = new Vector3(80, 0, 0);
-		}, (ObjectiveType.Avoid, ObjectType.Enemy, 6));
+		}, (ObjectiveType.Avoid, ObjectType.Enemy, 6), (ObjectiveType.Maintain, ObjectType.Health, 1), (ObjectiveType.Maintain, ObjectType.Health, 1));
 		Engine.Run(1.1f);
 		level.mopScript.SendMessage("FullEnergy");
 		Engine.Frame();
@@ -284,6 +284,6 @@ public class EnemiesTests : GameTest
 		Assert.Equal(3, level.healthBar.GetMopLifes());
 		Engine.Contact(mop, water, ContactPhase.Stay);
 		Assert.Equal(2, level.healthBar.GetMopLifes());
-		Finish(level, ObjectiveStatus.Complete);
+		Finish(level, ObjectiveStatus.Complete, ObjectiveStatus.Complete, ObjectiveStatus.Complete);
 	}
 }

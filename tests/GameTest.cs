@@ -27,7 +27,12 @@ public abstract class GameTest : IDisposable
 		GameCenter.loadedAchievements = null;
 	}
 
-	public void Dispose() { File.Delete(prefsFile); }
+	/// <summary>Whatever a test did, the game logged no error on the way.</summary>
+	public void Dispose()
+	{
+		File.Delete(prefsFile);
+		Assert.Empty(Logged(LogType.Error));
+	}
 
 	protected static GameObject Make(string name, Transform parent = null, string tag = null)
 	{

@@ -13,7 +13,7 @@ public static class LoadingHost
 		picture.SetActive(false);
 		GameObject info = MainSceneHost.Child("InfoScreen", loading);
 		GameObject anchor = MainSceneHost.Child("Anchor", info);
-		MainSceneHost.Child("ContinueButton", anchor, typeof(tk2dSprite), typeof(BoxCollider2D), typeof(ContinueButtonSprite));
+		MainSceneHost.Child("ContinueButton", anchor, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(ContinueButtonSprite));
 		MainSceneHost.Child("ContinueSprite", anchor, typeof(tk2dSprite));
 		MainSceneHost.Child("Load", anchor, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
 		for (int i = 0; i < 10; i++)

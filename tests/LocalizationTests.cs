@@ -20,7 +20,6 @@ public class LocalizationTests : GameTest
 		Assert.Equal("Mission", known.text);
 		Assert.Equal("NoSuchKey", unknown.text);
 		Assert.Contains(Logged(LogType.Warning), w => w.Contains("NoSuchKey"));
-		Assert.Empty(Logged(LogType.Error));
 	}
 
 	[Fact]

@@ -38,7 +38,6 @@ public class MainMenuTests : GameTest
 		Engine.Run(0.7f);
 		Assert.NotEqual(0.24f, scene.play.transform.localScale.x);
 		Assert.InRange(scene.play.transform.localScale.x, 0.2f, 0.245f);
-		Assert.Empty(Logged(LogType.Error));
 	}
 
 	[Fact]

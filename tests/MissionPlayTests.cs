@@ -79,8 +79,12 @@ public class MissionPlayTests : GameTest
 
 		Engine.touches.Add(new Touch { phase = TouchPhase.Began });
 		Engine.Frame();
+		Engine.touches.Clear();
 		Assert.True(list.gameObject.activeSelf);
 		Engine.Run(1.1f);
+		Engine.touches.Add(new Touch { phase = TouchPhase.Began });
+		Engine.Frame();
+		Engine.touches.Clear();
 		Assert.False(list.gameObject.activeSelf);
 		Assert.False(level.background.activeSelf);
 	}
@@ -214,7 +218,6 @@ public class MissionPlayTests : GameTest
 		Assert.Equal(1f, Time.timeScale);
 		Engine.Run(1.1f);
 		Assert.Equal(MissionStatus.isPlaying, MissionManagerScript.missionStatus);
-		Assert.Empty(Logged(LogType.Error));
 	}
 
 	[Fact]

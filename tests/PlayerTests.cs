@@ -133,7 +133,6 @@ public class PlayerTests : GameTest
 		Engine.touches.Clear();
 		Assert.Equal(MopStatus.isFalling, Status(level));
 		Assert.False(line.GetComponent<Collider2D>().enabled);
-		Assert.Empty(Logged(LogType.Error));
 	}
 
 	[Fact]
@@ -197,7 +196,7 @@ public class PlayerTests : GameTest
 	[Fact]
 	public void SignRouteDiscoversThePlace()
 	{
-		LevelHost level = new LevelHost(1, 2, null, (ObjectiveType.Discover, ObjectType.Place, 1));
+		LevelHost level = new LevelHost(1, 2, null, (ObjectiveType.Discover, ObjectType.Place, 1), (ObjectiveType.Maintain, ObjectType.Health, 1), (ObjectiveType.Maintain, ObjectType.Health, 1));
 		Engine.Run(1.1f);
 		GameObject sign = new GameObject("SignRoute", typeof(BoxCollider2D));
 		sign.GetComponent<Collider2D>().isTrigger = true;
@@ -267,7 +266,6 @@ public class PlayerTests : GameTest
 		Engine.Run(1.1f);
 		Assert.Equal(MissionStatus.isPlaying, MissionManagerScript.missionStatus);
 		Assert.Equal(3, level.healthBar.GetMopLifes());
-		Assert.Empty(Logged(LogType.Error));
 	}
 
 	[Fact]

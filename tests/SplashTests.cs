@@ -33,6 +33,5 @@ public class SplashTests : GameTest
 		Assert.Equal("SplashScene", Application.loadedLevelName);
 		Engine.Run(0.3f);
 		Assert.Equal("MainScene", Application.loadedLevelName);
-		Assert.Empty(Logged(LogType.Error));
 	}
 }

@@ -168,6 +168,8 @@ namespace UnityEngine
 		/// messages when either is a trigger, collision messages otherwise, on both objects.</summary>
 		public static void Contact(Collider2D a, Collider2D b, ContactPhase phase = ContactPhase.Enter)
 		{
+			// Disabled colliders touch nothing.
+			if (!a.enabled || !b.enabled) return;
 			if (a.isTrigger || b.isTrigger)
 			{
 				SendContact(a, "OnTrigger" + phase + "2D", b);
