@@ -73,6 +73,8 @@ public class FinalMenuScript : MonoBehaviour {
 			isShown = true;
 			//Chama o método que mostra os objetivos
 			ShowObjectives();
+			//Mostra o anúncio, se um carregou
+			StartCoroutine("ShowAds");
 			//Vê se a missão foi finalizada
 		} else if(MissionManagerScript.missionStatus == MissionStatus.isFinished && Input.GetKeyUp(KeyCode.R)) {
 			//Toca o audio se precionar

@@ -131,7 +131,6 @@ public class TrophySystem : MonoBehaviour
                 {
                     RepeatTrophy();
                     FullBatteryTrophy();
-                    TimerAds();
                 }
                 break;
             case MissionStatus.isNotPlaying:

@@ -16,7 +16,27 @@ public class LevelHost
 	}
 
 	public LevelHost(int zone, int mission, System.Action more, params (ObjectiveType type, ObjectType objectType, int goal)[] objectives)
+		: this(false, zone, mission, more, objectives)
 	{
+	}
+
+	/// <summary>The last level's first part, with the Boss versions of the level's menus.</summary>
+	public static LevelHost BossLevel(System.Action more)
+	{
+		return new LevelHost(true, 5, 10, more, new (ObjectiveType, ObjectType, int)[] { (ObjectiveType.Collect, ObjectType.TrashItem, 2), (ObjectiveType.Eliminate, ObjectType.Enemy, 1), (ObjectiveType.Maintain, ObjectType.Health, 2) });
+	}
+
+	/// <summary>The script of the boss level's version, or the plain one.</summary>
+	System.Type Menu(System.Type plain)
+	{
+		return boss ? System.Type.GetType(plain.Name + "Boss, Game") : plain;
+	}
+
+	readonly bool boss;
+
+	LevelHost(bool boss, int zone, int mission, System.Action more, (ObjectiveType type, ObjectType objectType, int goal)[] objectives)
+	{
+		this.boss = boss;
 		GlobalVariables.isBossScene = false;
 		MissionManagerScript.missionStatus = MissionStatus.isNotPlaying;
 		Engine.Build(() =>
@@ -26,6 +46,7 @@ public class LevelHost
 				MainSceneHost.Child(battery, bar, typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
 			MainSceneHost.Child("PauseButton", bar);
 			healthBar = bar.AddComponent<HealthBarScript>();
+			if (boss) bar.AddComponent<HealthBarScriptBoss>();
 
 			GameObject panel = new GameObject("Notification", typeof(Animation)) { tag = "Notification" };
 			MainSceneHost.Child("IconProgress", panel, typeof(tk2dSprite));
@@ -34,6 +55,7 @@ public class LevelHost
 			MainSceneHost.Child("Score", panel, typeof(tk2dTextMesh));
 			MainSceneHost.Child("Objective", panel, typeof(tk2dTextMesh));
 			notification = panel.AddComponent<NotificationScript>();
+			if (boss) panel.AddComponent<NotificationScriptBoss>();
 
 			GameObject water = new GameObject("DiveWaterParticles");
 			MainSceneHost.Child("DiveParticle_A", water, typeof(ParticleSystem));
@@ -75,18 +97,18 @@ public class LevelHost
 			MainSceneHost.Child("Icon", row, typeof(tk2dSprite));
 			MainSceneHost.Child("Description", row, typeof(tk2dTextMesh));
 		}
-		briefing.AddComponent<MissionObjectivesScript>();
+		briefing.AddComponent(Menu(typeof(MissionObjectivesScript)));
 
 		pauseMenu = MainSceneHost.Child("PauseMenu", ui, typeof(Animation));
 		pauseMenu.tag = "PauseMenu";
 		MainSceneHost.Child("MissionText", pauseMenu, typeof(tk2dTextMesh));
-		MainSceneHost.Child("ContinueButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), typeof(ContinueButtonSprite));
-		MainSceneHost.Child("RestartButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), typeof(RestartButtonSprite));
-		MainSceneHost.Child("LevelsButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), typeof(LevelsButtonSprite));
-		MainSceneHost.Child("MusicButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), typeof(MusicButtonScript));
-		MainSceneHost.Child("SoundButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), typeof(SoundButtonScript));
-		pauseMenu.AddComponent<PauseMenuScript>();
-		pauseButton = MainSceneHost.Child("PauseButton", ui, typeof(MeshRenderer), typeof(BoxCollider2D), typeof(PauseButtonScript));
+		MainSceneHost.Child("ContinueButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), Menu(typeof(ContinueButtonSprite)));
+		MainSceneHost.Child("RestartButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), Menu(typeof(RestartButtonSprite)));
+		MainSceneHost.Child("LevelsButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), Menu(typeof(LevelsButtonSprite)));
+		MainSceneHost.Child("MusicButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), Menu(typeof(MusicButtonScript)));
+		MainSceneHost.Child("SoundButton", pauseMenu, typeof(tk2dSprite), typeof(BoxCollider2D), Menu(typeof(SoundButtonScript)));
+		pauseMenu.AddComponent(Menu(typeof(PauseMenuScript)));
+		pauseButton = MainSceneHost.Child("PauseButton", ui, typeof(MeshRenderer), typeof(BoxCollider2D), Menu(typeof(PauseButtonScript)));
 		GameObject loading = LoadingHost.Build(ui.transform);
 		loading.AddComponent<LoadingScript>();
 		BuildFinalMenu(ui, loading.transform.Find("InfoScreen/Anchor/ContinueButton").gameObject);
@@ -100,16 +122,16 @@ public class LevelHost
 		finalMenu.tag = "FinalMenu";
 		endMenu = MainSceneHost.Child("EndMenu", finalMenu, typeof(Animation));
 		MainSceneHost.Child("MissionText", endMenu, typeof(tk2dTextMesh));
-		GameObject next = MainSceneHost.Child("NextButton", endMenu, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(ContinueButtonSprite));
-		GameObject missions = MainSceneHost.Child("MissionsButton", endMenu, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(LevelsButtonSprite));
-		GameObject restart = MainSceneHost.Child("RestartButton", endMenu, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), typeof(RestartButtonSprite));
+		GameObject next = MainSceneHost.Child("NextButton", endMenu, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), Menu(typeof(ContinueButtonSprite)));
+		GameObject missions = MainSceneHost.Child("MissionsButton", endMenu, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), Menu(typeof(LevelsButtonSprite)));
+		GameObject restart = MainSceneHost.Child("RestartButton", endMenu, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D), Menu(typeof(RestartButtonSprite)));
 		GameObject key = MainSceneHost.Child("KeyPass", endMenu, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BoxCollider2D));
 		foreach (string part in new[] { "Shine", "KeyComplete" }) MainSceneHost.Child(part, key, typeof(MeshRenderer), typeof(tk2dSprite));
 		MainSceneHost.Child("TextMesh", key, typeof(MeshRenderer), typeof(tk2dTextMesh));
 		GameObject pieces = MainSceneHost.Child("KeyPieces", key);
 		for (int i = 1; i <= 5; i++) MainSceneHost.Child("KeyPiece" + i, pieces, typeof(MeshRenderer), typeof(tk2dSprite));
 		MainSceneHost.Child("Text", MainSceneHost.Child("Info", key, typeof(MeshRenderer), typeof(tk2dSprite)), typeof(MeshRenderer), typeof(tk2dTextMesh));
-		key.AddComponent<KeyPassScript>();
+		key.AddComponent(Menu(typeof(KeyPassScript)));
 
 		objectivesList = MainSceneHost.Child("ObjectivesList", finalMenu, typeof(Animation));
 		GameObject list = MainSceneHost.Child("List", objectivesList, typeof(Animation));
@@ -123,8 +145,8 @@ public class LevelHost
 		GameObject status = MainSceneHost.Child("Status", list);
 		MainSceneHost.Child("Icon", status, typeof(tk2dSprite));
 		MainSceneHost.Child("StatusText", status, typeof(tk2dTextMesh));
-		objectivesList.AddComponent<ObjectivesListScript>();
-		finalMenu.AddComponent<FinalMenuScript>();
+		objectivesList.AddComponent(Menu(typeof(ObjectivesListScript)));
+		finalMenu.AddComponent(Menu(typeof(FinalMenuScript)));
 
 		AmazonFireTVController pad = cameras.AddComponent<AmazonFireTVController>();
 		pad.finalMissions = missions;
