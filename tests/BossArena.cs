@@ -1,12 +1,14 @@
 using UnityEngine;
 
-/// <summary>The boss arena: the boss (BossScriptLevel) under BossManager with the parts its
-/// Start looks up, and the scrolling Levels that it lets move.</summary>
+/// <summary>The boss arena: the boss (BossScriptLevel, or BossScript) under BossManager with the
+/// parts its Start looks up, and the scrolling Levels that it lets move.</summary>
 public class BossArena
 {
 	public GameObject boss, levels, safePlatforms;
 
-	public BossArena()
+	public BossArena() : this(typeof(BossScriptLevel)) { }
+
+	public BossArena(System.Type script)
 	{
 		GameObject manager = new GameObject("BossManager");
 		boss = MainSceneHost.Child("Boss", manager, typeof(BoxCollider));
@@ -22,7 +24,7 @@ public class BossArena
 		MainSceneHost.Child("ExplotionSmoke", destroyed, typeof(EllipsoidParticleEmitter));
 		GameObject health = MainSceneHost.Child("Health", boss);
 		for (int i = 1; i <= 5; i++) MainSceneHost.Child("Life" + i, health, typeof(tk2dSprite));
-		boss.AddComponent<BossScriptLevel>();
+		boss.AddComponent(script);
 
 		levels = new GameObject("Levels");
 		safePlatforms = new GameObject("SafePlatforms");

@@ -7,13 +7,17 @@ public class BossTests : GameTest
 	public void TheBossRisesAttacksLosesItsLivesToTheJetsExplodesAndComesBackOnRestart()
 	{
 		BossArena arena = null;
-		LevelHost level = new LevelHost(5, 10, () => arena = new BossArena());
+		LevelHost level = new LevelHost(5, 10, () =>
+		{
+			arena = new BossArena();
+			new GameObject("RecycleBase") { tag = "RecycleBase" };
+		});
 		Engine.Build(() =>
 		{
 			foreach (string name in new[] { "MainCamera", "BackCamera", "FrontCamera" })
 				MainSceneHost.Child(name, level.cameras, typeof(Camera), typeof(tk2dCamera));
 			arena.Cameras(level.cameras);
-			level.cameras.AddComponent<BossCamerasScriptLevel>();
+			level.cameras.AddComponent<BossCamerasScript>();
 		});
 		level.mop.transform.position = new Vector3(240, 5, 0);
 		Engine.Run(1.1f);
@@ -65,5 +69,27 @@ public class BossTests : GameTest
 		Assert.Equal(BossStatus.isEnter, boss.GetStatus());
 		Assert.Equal(-9f, arena.boss.transform.position.y);
 		Assert.Equal("bossLifeSquare_on", arena.boss.transform.Find("Health/Life5").GetComponent<tk2dSprite>().CurrentSprite.name);
+	}
+
+	[Fact]
+	public void TheOneLifeBossRisesAndFallsToASingleHit()
+	{
+		BossArena arena = null;
+		LevelHost level = new LevelHost(5, 10, () => arena = new BossArena(typeof(BossScript)));
+		// Its roar shakes the arena's camera, here switched off.
+		Engine.Build(() =>
+		{
+			arena.Cameras(level.cameras);
+			level.cameras.AddComponent<BossCamerasScriptLevel>().enabled = false;
+		});
+		Engine.Run(1.1f);
+		Assert.Equal(new Vector3(4, -9, 0), arena.boss.transform.position);
+		Engine.Contact(arena.boss.GetComponent<Collider>(), level.mop.transform.Find("Mop3D").GetComponent<Collider>());
+		Engine.Run(4f);
+		Assert.InRange(arena.boss.transform.position.y, -0.4f, -0.2f);
+		arena.boss.SendMessage("OnParticleCollision", level.mop);
+		Engine.Run(12f);
+		Assert.Equal(MissionStatus.isFinished, MissionManagerScript.missionStatus);
+		Assert.Equal(MopStatus.isSaluting, level.mopScript.GetMopStatus());
 	}
 }
