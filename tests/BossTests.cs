@@ -92,4 +92,30 @@ public class BossTests : GameTest
 		Assert.Equal(MissionStatus.isFinished, MissionManagerScript.missionStatus);
 		Assert.Equal(MopStatus.isSaluting, level.mopScript.GetMopStatus());
 	}
+
+	[Fact]
+	public void TheArenasTrackPutsASegmentThatFellBelowBackOnTopWithACompatibleForm()
+	{
+		GameObject[] segments = new GameObject[2];
+		LevelHost level = new LevelHost(5, 10, () =>
+		{
+			BossArena arena = new BossArena();
+			for (int i = 0; i < 2; i++)
+			{
+				segments[i] = MainSceneHost.Child(i == 0 ? "Level" : "Level (1)", arena.levels);
+				segments[i].transform.localPosition = new Vector3(0, 38 * i, 0);
+				for (int f = 1; f <= 2; f++) MainSceneHost.Child("Form" + f, segments[i]).AddComponent<FormPropertiesScript>().compatibleForms = new[] { 2 };
+				segments[i].AddComponent<LevelScriptBoss>();
+			}
+		});
+		Engine.Run(1.1f);
+		segments[1].transform.position = new Vector3(240, -38.5f, 0);
+		Engine.Frame();
+		Assert.Equal(38f, segments[1].transform.localPosition.y);
+		Assert.True(segments[1].transform.Find("Form2").gameObject.activeSelf);
+		Assert.False(segments[1].transform.Find("Form1").gameObject.activeSelf);
+		LevelHost.Status(MissionStatus.isRestarted);
+		Assert.Equal(38f, segments[1].transform.localPosition.y);
+		Assert.True(segments[1].transform.Find("Form1").gameObject.activeSelf);
+	}
 }
