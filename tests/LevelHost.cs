@@ -10,8 +10,11 @@ public class LevelHost
 	public NotificationScript notification;
 	public GameObject mop, cameras, background, briefing, pauseMenu, pauseButton, finalMenu, endMenu, objectivesList;
 
-	public LevelHost(int zone, int mission, System.Action more = null)
-		: this(zone, mission, more, (ObjectiveType.Collect, ObjectType.TrashItem, 2), (ObjectiveType.Eliminate, ObjectType.Enemy, 1), (ObjectiveType.Maintain, ObjectType.Health, 2))
+	/// <summary>The objectives of a level built without its own: the zone XML's three.</summary>
+	static readonly (ObjectiveType, ObjectType, int)[] standard =
+		{ (ObjectiveType.Collect, ObjectType.TrashItem, 2), (ObjectiveType.Eliminate, ObjectType.Enemy, 1), (ObjectiveType.Maintain, ObjectType.Health, 2) };
+
+	public LevelHost(int zone, int mission, System.Action more = null) : this(false, zone, mission, more, standard)
 	{
 	}
 
@@ -23,7 +26,7 @@ public class LevelHost
 	/// <summary>The last level's first part, with the Boss versions of the level's menus.</summary>
 	public static LevelHost BossLevel(System.Action more)
 	{
-		return new LevelHost(true, 5, 10, more, new (ObjectiveType, ObjectType, int)[] { (ObjectiveType.Collect, ObjectType.TrashItem, 2), (ObjectiveType.Eliminate, ObjectType.Enemy, 1), (ObjectiveType.Maintain, ObjectType.Health, 2) });
+		return new LevelHost(true, 5, 10, more, standard);
 	}
 
 	/// <summary>The script of the boss level's version, or the plain one.</summary>

@@ -61,10 +61,7 @@ namespace UnityEngine
 
 	public class LineRenderer : Renderer
 	{
-		readonly Dictionary<int, Vector3> positions = new Dictionary<int, Vector3>();
-
-		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition(int index) { return positions.TryGetValue(index, out Vector3 p) ? p : Vector3.zero; }
+		public void SetPosition(int index, Vector3 position) { }
 	}
 
 	/// <summary>Maps screen points to the world for a camera looking along +z: one world unit is
@@ -155,10 +152,9 @@ namespace UnityEngine
 		public float gravityScale = 1f;
 		public bool isKinematic;
 		public bool freezeRotation;
-		/// <summary>The forces added since the host last cleared it.</summary>
-		public Vector2 force;
 
-		public void AddForce(Vector2 f) { force += f; }
+		/// <summary>No simulation: a force moves nothing.</summary>
+		public void AddForce(Vector2 f) { }
 	}
 
 	public class Rigidbody : Component
@@ -297,11 +293,10 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
-		public int clearCount;
 
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void Clear() { clearCount++; }
+		public void Clear() { }
 	}
 
 	public class ParticleEmitter : Component

@@ -71,13 +71,10 @@ namespace UnityEngine
 		public override string ToString() { return string.Format("({0:F1}, {1:F1}, {2:F1})", x, y, z); }
 	}
 
-	/// <summary>A rotation kept as its Euler angles.</summary>
+	/// <summary>A rotation; the scripts only name the type.</summary>
 	public struct Quaternion
 	{
-		public Vector3 eulerAngles;
-
 		public static Quaternion identity { get { return new Quaternion(); } }
-		public static Quaternion Euler(Vector3 euler) { return new Quaternion { eulerAngles = euler }; }
 	}
 
 	public struct Color
@@ -156,10 +153,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		static System.Random random = new System.Random();
-
-		/// <summary>The host may seed it for a repeatable run.</summary>
-		public static void InitState(int seed) { random = new System.Random(seed); }
+		static readonly System.Random random = new System.Random();
 
 		/// <summary>From min up to but not including max, as the engine's int version.</summary>
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }

@@ -338,8 +338,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		Vector3 ParentScale { get { return parentTransform == null ? new Vector3(1, 1, 1) : parentTransform.lossyScale; } }
 
@@ -387,8 +385,6 @@ namespace UnityEngine
 			get { return parentTransform == null ? localEulerAngles : parentTransform.eulerAngles + localEulerAngles; }
 			set { localEulerAngles = parentTransform == null ? value : value - parentTransform.eulerAngles; }
 		}
-
-		public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
 
 		public Transform Find(string name)
 		{

@@ -421,7 +421,6 @@ namespace UnityEngine
 
 		public void CancelInvoke() { Engine.timers.RemoveAll(t => t.owner == this); }
 		public void CancelInvoke(string methodName) { Engine.timers.RemoveAll(t => t.owner == this && t.method == methodName); }
-		public bool IsInvoking() { return Engine.timers.Any(t => t.owner == this); }
 		public bool IsInvoking(string methodName) { return Engine.timers.Any(t => t.owner == this && t.method == methodName); }
 	}
 
@@ -533,7 +532,6 @@ namespace UnityEngine
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return ints.TryGetValue(key, out int v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { ints[key] = value; }
-		public static bool HasKey(string key) { return ints.ContainsKey(key); }
 		public static void DeleteKey(string key) { ints.Remove(key); }
 		public static void DeleteAll() { ints.Clear(); }
 
