@@ -433,8 +433,8 @@ public class MainScreenManager : MonoBehaviour {
 
     void getVisibilityButton()
     {
-		// On Google Play the button follows sign-in. On the Amazon store this only initialises the
-		// client, and visibility is set by SetVisibilityGCButton.
+		// On Google Play the button follows sign-in. On the Amazon store this initialises the
+		// client, and visibility is then set by SetVisibilityGCButton.
 		if (GamePlay.androidversion == AndroidVersion.GooglePlay)
 		{
 			if (Social.localUser.authenticated)
@@ -449,6 +449,7 @@ public class MainScreenManager : MonoBehaviour {
 		else if (GamePlay.androidversion == AndroidVersion.AmazonAppStore)
 		{
             AGSClient.Init(false, true, false);
+            SetVisibilityGCButton();
         }
     }
     void SetVisibilityGCButton()

@@ -179,8 +179,9 @@ public class TrophySystem : MonoBehaviour
         }
         else
         {
-            FailTrophyProgress(Total);
+
         }
+        FailTrophyProgress(Total);
 
         PlayerPrefs.SetInt("T001Z" + GlobalVariables.Zone + "M" + GlobalVariables.Mission + "F", Total);
 

@@ -31,7 +31,7 @@ public class AchievementsTests : GameTest
 	}
 
 	[Fact]
-	public void OnTheAmazonStoreTheCountersProgressIsReported()
+	public void OnTheAmazonStoreProgressIsReportedAndTheMenuShowsTheStoresButton()
 	{
 		GamePlay.androidversion = AndroidVersion.AmazonAppStore;
 		try
@@ -43,6 +43,12 @@ public class AchievementsTests : GameTest
 			LevelHost.Status(MissionStatus.isRestarted);
 			LevelHost.Status(MissionStatus.isFailed);
 			Assert.Equal(20f, AGSAchievementsClient.progress["youneedanupgrade"]);
+			for (int i = 2; i < 10; i++)
+			{
+				LevelHost.Status(MissionStatus.isRestarted);
+				LevelHost.Status(MissionStatus.isFailed);
+			}
+			Assert.Equal(100f, AGSAchievementsClient.progress["youneedanupgrade"]);
 
 			LevelHost.Status(MissionStatus.isFinished);
 			Assert.Equal(10f, AGSAchievementsClient.progress["persistent"]);
@@ -53,6 +59,13 @@ public class AchievementsTests : GameTest
 
 			TrophySystem.CleanMissionTrophy();
 			Assert.Empty(Social.progress);
+
+			// The main menu starts GameCircle and shows the store's button once it is ready.
+			Engine.Reset();
+			MainSceneHost scene = new MainSceneHost();
+			scene.SkipIntro();
+			Assert.True(AGSClient.IsServiceReady());
+			Assert.All(scene.androidButton.GetComponentsInChildren<SpriteRenderer>(), r => Assert.True(r.enabled));
 		}
 		finally { GamePlay.androidversion = AndroidVersion.GooglePlay; }
 	}
