@@ -114,8 +114,7 @@ public class AmazonFireTVController : MonoBehaviour
 		
 		if (MissionManagerScript.missionStatus == MissionStatus.isFinished) {
 			if (MissionManagerScript.missionStatus == MissionStatus.isFinished && Input.GetKeyUp (KeyCode.Tab)) {
-				bLeftOn = true;
-				ChangeButtonSelected (bLeftOn);
+				ChangeButtonSelected (true);
 			}
 			
 			// Buttons come alive only while the end menu animation plays, and not after a restart
@@ -254,7 +253,7 @@ public class AmazonFireTVController : MonoBehaviour
 		
 		// A next button with its collider disabled is drawn half transparent to show it cannot be
 		// used.
-		if (!finalNext.transform.gameObject.GetComponent<Collider2D>().enabled) {
+		if (finalNext != null && !finalNext.transform.gameObject.GetComponent<Collider2D>().enabled) {
 			finalNext.transform.GetComponent<tk2dSprite>().color = new Color (1.0f,1.0f,1.0f,0.5f);
 		}
 		

@@ -268,9 +268,10 @@ public class BossScript : MonoBehaviour
         GameObject.Find("Levels").SendMessage("SetCanMove", false);
         GameObject.Find("Mop").SendMessage("Idle");
         StopLegs();
-        // Also cancels a pending Idle from PlayRoar. Otherwise Idle would set isMoving again in
-        // the middle of the explosions.
+        // Also cancels a pending Idle from PlayRoar, and an entry still rising. Otherwise Idle or
+        // EnterBoss would set isMoving again in the middle of the explosions.
         CancelInvoke();
+        StopCoroutine("EnterBoss");
         bossStatus = BossStatus.isExploiting;
         StartCoroutine("Explotions");
     }

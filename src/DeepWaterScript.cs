@@ -12,8 +12,8 @@ public class DeepWaterScript : MonoBehaviour {
 		missionManagerScript = GameObject.Find("MissionManager").GetComponent<MissionManagerScript>();
 		mopScript = GameObject.Find("Mop").GetComponent<MopScript>();
 
-		// Starting at countToDamage means the first frame of staying in the water deals damage at
-		// once.
+		// Starting at countToDamage means the first frame of staying in the water without an
+		// entry first deals damage at once.
 		counter = countToDamage;
 	}
 	
@@ -33,12 +33,13 @@ public class DeepWaterScript : MonoBehaviour {
 	void OnTriggerEnter2D(Collider2D collider){
 		if(collider.gameObject.name == "Mop"){
 
-			// Without a power-up, entering hurts the mop at once; with one, the counter is reset
-			// so damage resumes as soon as the power-up ends.
+			// Without a power-up, entering hurts the mop at once and the stay count starts over,
+			// as after an exit; with one, the counter is reset so damage resumes as soon as the
+			// power-up ends.
 			if(mopScript.GetPowerUpActive() == PowerUpActive.None){
 				mopScript.SendMessage("DeepWaterDamage");
 				missionManagerScript.DamageCount(enemyType);
-				
+				counter = 1;
 			}else{
 				counter = 0;
 			}

@@ -596,9 +596,13 @@ public class GameAudio : MonoBehaviour {
                 for (int i=0; i<Instance.numberOfSfx; i++)
                 {
                     // Only clips whose names contain "sfx" are stopped, so voice clips finish on
-                    // their own.
+                    // their own. A stopped source gets the pool's default loop and volume back, so
+                    // a one-shot effect that reuses it does not loop.
                     if (Instance.SFXs[i].clip != null && Instance.SFXs[i].clip.name.Contains("sfx"))
+                    {
                         Instance.SFXs[i].Stop();
+                        ChangeSFXProperties(false, 1, i);
+                    }
                 }
 
 

@@ -81,8 +81,9 @@ public class KeyPassScript : MonoBehaviour {
 		key = 5;
 		switch (key){
 		case 5: 
-			// Marks this mission's key as earned; ZoomEffect reads the same key string, so both
-			// must be built the same way.
+			// Marks this mission's key as earned; k keeps the flag as it was before, so ZoomEffect
+			// plays the full effect for a key earned now.
+			k = PlayerPrefs.GetInt(GlobalVariables.Version+"Z"+GlobalVariables.Zone+"M"+GlobalVariables.Mission+"K");
 			PlayerPrefs.SetInt(GlobalVariables.Version+"Z"+GlobalVariables.Zone+"M"+GlobalVariables.Mission+"K",1);
 			PlayerPrefs.Save();
 			// While the next button is still inactive, the last piece uses the found sprite. All
@@ -120,9 +121,11 @@ public class KeyPassScript : MonoBehaviour {
 			transform.localScale = new Vector3(rate, rate, 1);
 			rate+=0.1f;
 		}
+		// Ten float steps of 0.1 pass 1 before reaching it, so the full size is set here.
+		transform.localScale = new Vector3(1, 1, 1);
 		yield return new WaitForSeconds(0.05f);
 
-		int showEffect = PlayerPrefs.GetInt(GlobalVariables.Version+"Z"+GlobalVariables.Zone+"M"+GlobalVariables.Mission+"K");
+		int showEffect = k;
 		if(key == 5 || showEffect == 1){
 			if(showEffect ==1){
 				keyComplete.GetComponent<Renderer>().enabled = true;

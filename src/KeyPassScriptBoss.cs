@@ -88,7 +88,8 @@ public class KeyPassScriptBoss : MonoBehaviour {
 		key = 5;
 		switch(key){
 		case 5:
-			//Save Key Status:
+			//Save Key Status (k keeps the status from before, for ZoomEffect):
+			k = PlayerPrefs.GetInt(GlobalVariables.Version + "Z" + GlobalVariables.Zone + "M" + GlobalVariables.Mission + "K");
 			PlayerPrefs.SetInt(GlobalVariables.Version + "Z" + GlobalVariables.Zone + "M" + GlobalVariables.Mission + "K", 1);
 			PlayerPrefs.Save();
 			//Key Pieces:
@@ -129,8 +130,8 @@ public class KeyPassScriptBoss : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The scale goes up by 0.1 every 0.01 s until it reaches 1. After that, the saved flag is read
-	/// back. A flag of 1 shows the finished key at once.
+	/// The scale goes up by 0.1 every 0.01 s until it reaches 1. After that, the flag as it was
+	/// before ShowKeyPass saved it decides: a key earned before shows finished at once.
 	/// </summary>
 	private IEnumerator ZoomEffect(){
 		float zoom = 0;
@@ -139,10 +140,10 @@ public class KeyPassScriptBoss : MonoBehaviour {
 			transform.localScale = new Vector3(zoom,zoom,1f);
 			zoom += .1f;
 		}
+		// Ten float steps of .1 pass 1 before reaching it, so the full size is set here.
+		transform.localScale = new Vector3(1f,1f,1f);
 		yield return new WaitForSeconds(.05f);
-		// Because ShowKeyPass saves the flag before this runs, k is normally 1 here and
-		// AllKeyPartsEffect is skipped.
-		int k = PlayerPrefs.GetInt(GlobalVariables.Version + "Z" + GlobalVariables.Zone + "M" + GlobalVariables.Mission + "K");
+		// A key earned now plays AllKeyPartsEffect.
 		if(key == 5 || k == 1){
 			if(k == 1){
 				keyComplete.GetComponent<Renderer>().enabled = true;

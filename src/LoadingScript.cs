@@ -4,8 +4,8 @@ using UnityEngine;
 public class LoadingScript : MonoBehaviour {
 
 	/// <summary>
-	/// Set nowhere in this class, so on the LoadingScreen scene Start loads whatever value it
-	/// holds.
+	/// Set nowhere; on the LoadingScreen scene Start loads GlobalVariables.loadLevelAsync, as
+	/// LoadSceneScript does.
 	/// </summary>
 	private static string loadingScreenScene = string.Empty;
 	private GameObject pictureScreen;
@@ -38,7 +38,7 @@ public class LoadingScript : MonoBehaviour {
 			pictureScreen.SetActive(true);
 			load1.Play();
 
-			async = Application.LoadLevelAsync(loadingScreenScene);
+			async = Application.LoadLevelAsync(GlobalVariables.loadLevelAsync);
 			
 			async.allowSceneActivation = false;
 			

@@ -78,7 +78,7 @@ public class Localization : MonoBehaviour {
                     if (key != null && val != null) {
                         string keyToLower = key.ToLower();
                         if (dictionary.ContainsKey(keyToLower) == true) {
-                            Debug.LogWarning(string.Format("Duplicate key '{1}' in language file '{0}' detected.", SplashScene.language.text, key));
+                            Debug.LogWarning(string.Format("Duplicate key '{1}' in language file '{0}' detected.", SplashScene.language.name, key));
                         }
                         // On a duplicate key the later line wins, after the warning.
                         dictionary[keyToLower] = val;
@@ -86,7 +86,7 @@ public class Localization : MonoBehaviour {
                 }
                 else {
                     // Blank lines also land here, because they have no separator.
-                    Debug.LogWarning(string.Format("Format error in language file '{0}' on line {1}. Each line must be of format: key value", SplashScene.language.text, lineCounter));
+                    Debug.LogWarning(string.Format("Format error in language file '{0}' on line {1}. Each line must be of format: key value", SplashScene.language.name, lineCounter));
                 }
                 lineCounter++;
             }

@@ -389,11 +389,11 @@ public class MissionManagerScript : MonoBehaviour {
         currentObjectiveType = ObjectiveType.Avoid;
         currentObjectType = ObjectType.Enemy;
         currentEnemyType = EnemyType.Any;
-        // Avoid goals are matched by exact equality, so this completes only when the damage count
-        // equals the goal at finish.
+        // Avoid goals of every enemy type complete when the damage count is at or under the goal
+        // at finish.
         LookTheObjectives();
-        // The second pass reuses Avoid for power-up objectives, but the PowerUp branch compares
-        // against the last collected type, not the objective type.
+        // The second pass does the same for Avoid power-up objectives, whatever type was
+        // collected last.
         currentObjectType = ObjectType.PowerUp;
         LookTheObjectives();
         showedAvoidObj = true;
@@ -421,7 +421,7 @@ public class MissionManagerScript : MonoBehaviour {
                         #region Enemigos
 
                         case ObjectType.Enemy:
-                            if (currentEnemyType == objectiveScript.enemyType || objectiveScript.enemyType == EnemyType.Any)
+                            if (currentEnemyType == objectiveScript.enemyType || objectiveScript.enemyType == EnemyType.Any || currentObjectiveType == ObjectiveType.Avoid)
                             {
                                 if (currentObjectiveType == objectiveScript.objectiveType)
                                 {
@@ -437,8 +437,9 @@ public class MissionManagerScript : MonoBehaviour {
                                     }
 
                                     // Equality, not >=: a counter that skips past the goal never
-                                    // completes, so counts must rise by one per event.
-                                    if (lookCounter == objectiveScript.goal)
+                                    // completes, so counts must rise by one per event. An Avoid
+                                    // limit also holds under it.
+                                    if (lookCounter == objectiveScript.goal || (currentObjectiveType == ObjectiveType.Avoid && lookCounter < objectiveScript.goal))
                                     {
                                         objectivesStatus[i] = ObjectiveStatus.Complete;
                                         notificationScript.ShowCompletedObjective(currentObjectType, localizedDescription);
@@ -456,10 +457,10 @@ public class MissionManagerScript : MonoBehaviour {
                         #region PowerUp
 
                         case ObjectType.PowerUp:
-                            if (currentPowerUpType == objectiveScript.powerUpType)
+                            if (currentObjectiveType == objectiveScript.objectiveType && (currentPowerUpType == objectiveScript.powerUpType || currentObjectiveType == ObjectiveType.Avoid))
                             {
                                 idx = (int)objectiveScript.powerUpType;
-                                if (powerUpTypeCounter[idx] == objectiveScript.goal)
+                                if (powerUpTypeCounter[idx] == objectiveScript.goal || (currentObjectiveType == ObjectiveType.Avoid && powerUpTypeCounter[idx] < objectiveScript.goal))
                                 {
                                     objectivesStatus[i] = ObjectiveStatus.Complete;
                                     notificationScript.ShowCompletedObjective(currentObjectType, localizedDescription);

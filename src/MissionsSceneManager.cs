@@ -437,6 +437,8 @@ public class MissionsSceneManager : MonoBehaviour
             // The reset comes before the pulse restarts, so an interrupted pulse does not leave
             // the indicator enlarged.
             GameObject.Find("World").transform.Find("ZoneIndicator").transform.Find(string.Empty + selectedZone).transform.Find("indicator").gameObject.transform.localScale = startScale;
+            scaleCounter = 0;
+            scaled = true;
         }
 
         if (lastButtonSelected >= 0 && lastButtonSelected < 5)
@@ -656,6 +658,8 @@ public class MissionsSceneManager : MonoBehaviour
         if (selectedZone > 0)
         {
             GameObject.Find("World").transform.Find("ZoneIndicator").transform.Find(string.Empty + selectedZone).transform.Find("indicator").gameObject.transform.localScale = startScale;
+            scaleCounter = 0;
+            scaled = true;
         }
         CancelInvoke("fadeToolTip");
         CancelInvoke("hideTooltip");

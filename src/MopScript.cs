@@ -187,7 +187,8 @@ public class MopScript : MonoBehaviour
 		
 		
 		/*-------------------------------CLICK EVENTS-----------------------------------------------------*/
-		if(isInWater && (status == MopStatus.isFloating || status == MopStatus.isSwimming || status == MopStatus.isWaterStumbling))
+		// A touch screen also reports each touch as a click; the touch events below handle it.
+		if(isInWater && (status == MopStatus.isFloating || status == MopStatus.isSwimming || status == MopStatus.isWaterStumbling) && Input.touchCount == 0)
 		{
 			if(Input.GetMouseButtonDown(0))
 			{
@@ -216,7 +217,7 @@ public class MopScript : MonoBehaviour
 				canAttack = true;
 			}
 		}
-		else
+		else if(Input.touchCount == 0)
 		{
 			if(Input.GetMouseButtonDown(0))
 			{
@@ -375,9 +376,10 @@ public class MopScript : MonoBehaviour
 			return;
 		}
 		
-		// A gravity scale of zero is read as "just resumed from pause". The saved velocity is
-		// restored, and gravity goes back to 1 in water or 3 on land.
-		if(GetComponent<Rigidbody2D>().gravityScale == 0)
+		// A gravity scale of zero is read as "just resumed from pause", unless the mission has
+		// failed and the dead body stays frozen. The saved velocity is restored, and gravity goes
+		// back to 1 in water or 3 on land.
+		if(GetComponent<Rigidbody2D>().gravityScale == 0 && MissionManagerScript.missionStatus != MissionStatus.isFailed)
 		{
 			GetComponent<Rigidbody2D>().velocity = lastVelocity;
 			lastVelocity = new Vector2(0,0);
@@ -1874,7 +1876,7 @@ public class MopScript : MonoBehaviour
 	/// </summary>
 	private void Swimming()
 	{
-		if(status == MopStatus.isCrashing)
+		if(status == MopStatus.isCrashing || status == MopStatus.isExploiting)
 		{
 			return;
 		}

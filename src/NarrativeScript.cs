@@ -48,6 +48,7 @@ public class NarrativeScript : MonoBehaviour {
 				if (this.isFirstStory || this.isSecondStory) {
 					// skip first story
 					if (this.isFirstStory) {
+						this.CancelInvoke ("SetBlackCloud");
 						this.startStory = false;
 						this.isFirstStory = false;
 						GameAudio.SFXPlay (GameAudio.SfxContinue);

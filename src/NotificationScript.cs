@@ -127,8 +127,9 @@ public class NotificationScript : MonoBehaviour {
 		
 		scoreText.gameObject.SetActive(false);
 		
+		// A completion comes in even over a running exit animation, so it always gets its hide.
 		if (notifierStatus == NotifierStatus.isHiding) {
-			if (!GetComponent<Animation>().isPlaying) { // Is show animation over ?
+			if (!GetComponent<Animation>().IsPlaying("NotificationEnterAnimation")) { // Is show animation over ?
 				GetComponent<Animation>().Play("NotificationEnterAnimation");
 				notifierStatus = NotifierStatus.isShowing;
 			}

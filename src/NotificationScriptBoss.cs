@@ -107,7 +107,8 @@ public class NotificationScriptBoss : MonoBehaviour
 		}
 		objectiveText.text = description;
 		scoreText.gameObject.SetActive (false);
-		if (notifierStatus == NotifierStatus.isHiding && !GetComponent<Animation>().isPlaying) {
+		// A completion comes in even over a running exit animation, so it always gets its hide.
+		if (notifierStatus == NotifierStatus.isHiding && !GetComponent<Animation>().IsPlaying ("NotificationEnterAnimation")) {
 			GetComponent<Animation>().Play ("NotificationEnterAnimation");
 			notifierStatus = NotifierStatus.isShowing;
 		}

@@ -88,7 +88,6 @@ public class PricklesScript : MonoBehaviour {
             }else{
                 if(!mop.GetIsKicked()) {
                     animator.Play("Attack");
-                    GameAudio.SFXPlay(GameAudio.SfxEnemyAttack);
                     animator.AnimationCompleted = AttachAnimation;
                     collider.gameObject.SendMessage("EnemyDamage");
                     GameAudio.SFXPlay(GameAudio.SfxEnemyAttack, false, 0.8f);

@@ -80,7 +80,8 @@ public class RandomSoapBombScript : MonoBehaviour {
             return;
         }
 
-        // Reuses the selection to pick a fresh bomb on restart.
+        // Reuses the selection to pick a fresh bomb on restart, even right after a pick.
+        isUpdate = false;
         SelectObject();
         isReset = true;
     }

@@ -11,15 +11,13 @@ public class SlideRope : MonoBehaviour {
 	private GameObject	cRight;
 	private GameObject	cLeft;
 
-	public ZipLineDirection direction;
+	public ZipLineDirection direction = ZipLineDirection.Free;
 
 	// Use this for initialization
 	void Start () {
 		mop		= GameObject.Find("Mop").GetComponent<MopScript>();
 		cLeft	= transform.parent.FindChild("CLeft").gameObject;
 		cRight	= transform.parent.FindChild("CRight").gameObject;
-		// Any direction set in the Inspector is replaced with Free at start.
-		direction = ZipLineDirection.Free;
 	}
 	
 	// Update is called once per frame
@@ -44,8 +42,9 @@ public class SlideRope : MonoBehaviour {
 	}
 
 	void OnTriggerExit2D(Collider2D collider){
-		// Any collider leaving clears the flag, not just the hanging collider.
-		collision = false;
+		// Only the hanging collider leaving clears the flag.
+		if(collider.name == "HangingCollider")
+			collision = false;
 	}
 
 	void DisableZipLine(){

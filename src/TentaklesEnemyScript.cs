@@ -303,6 +303,9 @@ public class TentaklesEnemyScript : MonoBehaviour {
 			// through a restart; only a dead one, or one that has lost its Mop, runs Start again.
 			return;
 		}
+		// Back to the swimming collider shape, which Start does not restore.
+		(GetComponent<Collider2D>() as BoxCollider2D).size = new Vector2(1.3f, 2.01f);
+		(GetComponent<Collider2D>() as BoxCollider2D).offset = new Vector2(0.01f, -0.135f);
 		//Começa o inimigo novamente
 		Start();
 	}

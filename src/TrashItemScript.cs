@@ -102,9 +102,9 @@ public class TrashItemScript : MonoBehaviour {
     }
 
     private void SetRestart() {
-        // Only collected items are reset, and re-enabling the collider keeps repeated restart
-        // frames from resetting twice.
-        if (transform.GetComponent<Collider2D>().enabled)
+        // Only collected items and items a magnet is pulling are reset; re-enabling the collider
+        // and clearing the magnet flag keep repeated restart frames from resetting twice.
+        if (transform.GetComponent<Collider2D>().enabled && !thereIsaMagnet)
             return;
 
         // Resets to the parent origin, so the item's placement must come from its parent.

@@ -107,6 +107,8 @@ public class WiredTaxiScript : MonoBehaviour {
     }
 
     private void SetRestart() {
+        // A return trip still pending from the last ride would move the reset taxi again.
+        CancelInvoke("EnableCollider");
         transform.localPosition = startPosition;
         direction = startDirection;
         isMoving = false;

@@ -32,8 +32,8 @@ public class ZipLine : MonoBehaviour
     //MOP Script to manage MOP's position when hanging
     MopScript mop;
     
-    //Current direction of the Zip Line
-    public ZipLineDirection direction;
+    //Current direction of the Zip Line (free direction by default, for Zip Lines that do not move left or right)
+    public ZipLineDirection direction = ZipLineDirection.Free;
     
     //Lets us know if MOP has hit the Zip Line
     bool isHanging;
@@ -83,9 +83,6 @@ public class ZipLine : MonoBehaviour
         // EdgeCollider2D.points takes a fresh array, which is why the list is copied with ToArray
         // instead of being edited in place.
         edgeCollider2d.points = newVerticies.ToArray();
-
-        //Set the direction to free direction (for Zip Lines that do not move left or right)
-		direction = ZipLineDirection.Free;
 	}
 	
     /*
@@ -219,6 +216,11 @@ public class ZipLine : MonoBehaviour
 			    	// his travel at once.
 			    	break;
 			}
+		}
+		//MOP has let go of the Zip Line, even outside its trigger: stop pulling him until the next trigger entry
+		else if (mop.GetMopStatus() != MopStatus.isHanging)
+		{
+			isHanging = false;
 		}
     }
 

@@ -28,8 +28,8 @@ public class ZipLine2 : MonoBehaviour
     //MOP Script to manage MOP's movement
     MopScript mop;
 
-    //Direction of the zip line
-    public ZipLineDirection2 direction;
+    //Direction of the zip line (Free unless set in the Inspector)
+    public ZipLineDirection2 direction = ZipLineDirection2.Free;
     
     //If MOP is hanging on the zip line
     bool isHanging;
@@ -71,10 +71,6 @@ public class ZipLine2 : MonoBehaviour
 		line.SetPosition(1, connectorR.transform.localPosition);
 
 		edgeCollider2d.points = newVerticies.ToArray();
-
-		// Start always sets Free, so a direction picked in the Inspector is overwritten when play
-		// begins.
-		direction = ZipLineDirection2.Free;
 	}
 	
 	// Update is called once per frame
@@ -196,6 +192,11 @@ public class ZipLine2 : MonoBehaviour
 			    	// With Free, MOP's roller direction picks the connector each step.
 			    	break;
 			}
+		}
+		//MOP has let go of the Zip Line, even outside its trigger: stop pulling him until the next trigger entry
+		else if (mop.GetMopStatus() != MopStatus.isHanging)
+		{
+			isHanging = false;
 		}
     }
 

@@ -64,20 +64,22 @@ public class enemyCrushed : MonoBehaviour {
 		if (!LogoAnimation.skipIntro) {
 			if (pushMop) {
 				mopSprite.transform.Translate (Vector2.right * .01f);
-				// These re-arm every frame while pushMop holds, so they fire only once pushMop
-				// stops or other invokes are cancelled.
-				Invoke ("TriggerObject", 1f);
-				Invoke ("DestroyMop", 2f);
+				// Scheduled once, on the first pushed frame: DestroyMop stays pending until it ends
+				// the push.
+				if (!IsInvoking ("DestroyMop")) {
+					Invoke ("TriggerObject", 1f);
+					Invoke ("DestroyMop", 2f);
+				}
 			}
 		}
 	}
 
 	void DestroyMop(){
 		pushMop = false;
-		Destroy (mopSprite.GetComponent<Rigidbody> ());
-		// Cancels every pending invoke on this script, including the delayed trash sounds if they
-		// have not fired yet.
-		CancelInvoke ();
+		Destroy (mopSprite.GetComponent<Rigidbody2D> ());
+		// Cancels a TriggerObject still pending, so the collider is not made a trigger again once
+		// the push ends; RemoveTrigger and the delayed trash sounds still run.
+		CancelInvoke ("TriggerObject");
 	}
 
 	void TriggerObject(){

@@ -57,6 +57,9 @@ public class AudioTests : GameTest
 		Engine.Frame();
 		Assert.False(GameAudio.SFXIsPlaying(GameAudio.SfxJump));
 		Assert.True(GameAudio.SFXIsPlaying(GameAudio.SfxBack));
+		// A one-shot effect in a source that looped before the restart plays once.
+		Assert.Equal(0, GameAudio.SFXPlay(GameAudio.SfxKicked));
+		Assert.False(GameAudio.Instance.SFXs[0].loop);
 	}
 
 	[Fact]

@@ -38,6 +38,17 @@ public class BossMenusTests : GameTest
 			NotificationScriptBoss notice = level.notification.GetComponent<NotificationScriptBoss>();
 			notice.ShowProgressObjective(ObjectType.TrashItem, 1, 2, "Collect the trash");
 			Assert.Equal("1/2", level.notification.transform.Find("Score").GetComponent<tk2dTextMesh>().text);
+			// A completion while the notice slides out comes in and leaves again, and progress
+			// shows after it.
+			Animation panel = level.notification.GetComponent<Animation>();
+			Engine.Run(3.1f);
+			Assert.Equal("NotificationExitAnimation", panel.playing);
+			notice.ShowCompletedObjective(ObjectType.Enemy, "Eliminate the enemies");
+			Assert.Equal("NotificationEnterAnimation", panel.playing);
+			Engine.Run(4.1f);
+			Assert.Equal("NotificationExitAnimation", panel.playing);
+			notice.ShowProgressObjective(ObjectType.TrashItem, 2, 3, "Collect the trash");
+			Assert.Equal("2/3", level.notification.transform.Find("Score").GetComponent<tk2dTextMesh>().text);
 
 			// The results and the key.
 			level.manager.TrashCount(TrashType.Bottle, TrashClass.Glass);
@@ -51,7 +62,11 @@ public class BossMenusTests : GameTest
 			Engine.Run(5f);
 			Assert.Equal("Cleaned!", level.objectivesList.transform.Find("List/Status/StatusText").GetComponent<tk2dTextMesh>().text);
 			Assert.Equal(1, PlayerPrefs.GetInt("NZ5M10K"));
+			// A key earned now comes piece by piece, then whole and shining.
+			Assert.False(level.endMenu.transform.Find("KeyPass/TextMesh").GetComponent<Renderer>().enabled);
+			Engine.Run(2.5f);
 			Assert.True(level.endMenu.transform.Find("KeyPass/TextMesh").GetComponent<Renderer>().enabled);
+			Assert.True(level.endMenu.transform.Find("KeyPass/Shine").GetComponent<Renderer>().enabled);
 
 			Engine.Mouse(level.endMenu.transform.Find("MissionsButton").gameObject);
 			Engine.Run(0.8f);

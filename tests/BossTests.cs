@@ -94,6 +94,30 @@ public class BossTests : GameTest
 	}
 
 	[Fact]
+	public void AHitWhileTheOneLifeBossStillRisesExplodesItAndItStaysDown()
+	{
+		BossArena arena = null;
+		LevelHost level = new LevelHost(5, 10, () => arena = new BossArena(typeof(BossScript)));
+		Engine.Build(() =>
+		{
+			arena.Cameras(level.cameras);
+			level.cameras.AddComponent<BossCamerasScriptLevel>().enabled = false;
+		});
+		Engine.Run(1.1f);
+		Engine.Contact(arena.boss.GetComponent<Collider>(), level.mop.transform.Find("Mop3D").GetComponent<Collider>());
+		Engine.Run(0.3f);
+		arena.boss.SendMessage("OnParticleCollision", level.mop);
+		Assert.Equal(BossStatus.isExploiting, arena.boss.GetComponent<BossScript>().GetStatus());
+		float y = arena.boss.transform.position.y;
+		Engine.Run(3.5f);
+		Assert.Equal(y, arena.boss.transform.position.y);
+		Assert.True(arena.safePlatforms.activeSelf);
+		Engine.Run(12f);
+		Assert.Equal(BossStatus.isDestroyed, arena.boss.GetComponent<BossScript>().GetStatus());
+		Assert.Equal(MopStatus.isSaluting, level.mopScript.GetMopStatus());
+	}
+
+	[Fact]
 	public void TheArenasTrackPutsASegmentThatFellBelowBackOnTopWithACompatibleForm()
 	{
 		GameObject[] segments = new GameObject[2];

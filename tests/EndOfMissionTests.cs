@@ -72,9 +72,14 @@ public class EndOfMissionTests : GameTest
 		Engine.Run(0.6f);
 		Assert.Equal(1, PlayerPrefs.GetInt("NZ1M2K"));
 		Assert.True(GameAudio.SFXIsPlaying(GameAudio.SfxKeyComplete));
-		Engine.Run(0.5f);
+		// A key earned now comes piece by piece, then whole and shining.
+		Engine.Run(0.7f);
 		Transform key = level.endMenu.transform.Find("KeyPass");
+		Assert.True(key.Find("KeyPieces/KeyPiece1").GetComponent<Renderer>().enabled);
+		Assert.False(key.Find("TextMesh").GetComponent<Renderer>().enabled);
+		Engine.Run(3f);
 		Assert.True(key.Find("TextMesh").GetComponent<Renderer>().enabled);
+		Assert.True(key.Find("Shine").GetComponent<Renderer>().enabled);
 		Assert.Equal("Mission unlocked!", key.Find("TextMesh").GetComponent<tk2dTextMesh>().text);
 		Assert.Equal(Color.cyan, level.endMenu.transform.Find("NextButton").GetComponent<tk2dSprite>().color);
 	}
@@ -127,6 +132,15 @@ public class EndOfMissionTests : GameTest
 		Engine.Run(0.7f);
 		Assert.True(MissionsSceneManager.isFromGame);
 		Assert.Equal("MissionsMenu", Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ThePadStartsInALevelWhoseSceneLeavesTheNextButtonUnset()
+	{
+		LevelHost level = new LevelHost(1, 2, () => GameObject.Find("Cameras").GetComponent<AmazonFireTVController>().finalNext = null);
+		Engine.Run(1.1f);
+		Assert.Empty(Logged(LogType.Error));
+		Assert.Equal(Color.white, level.endMenu.transform.Find("RestartButton").GetComponent<tk2dSprite>().color);
 	}
 
 	[Fact]

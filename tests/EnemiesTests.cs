@@ -267,9 +267,12 @@ public class EnemiesTests : GameTest
 		level.mopScript.SendMessage("FullEnergy");
 		Engine.Run(1f);
 
-		// Deep water hurts on entry, not under a power-up, and then every 200 stays.
+		// Deep water hurts on entry, not again on the first stay, not under a power-up, and then
+		// every 200 stays.
 		Collider2D mop = level.mop.GetComponent<Collider2D>(), water = deepWater.GetComponent<Collider2D>();
 		Engine.Contact(mop, water);
+		Assert.Equal(2, level.healthBar.GetMopLifes());
+		Engine.Contact(mop, water, ContactPhase.Stay);
 		Assert.Equal(2, level.healthBar.GetMopLifes());
 		Engine.Contact(mop, water, ContactPhase.Exit);
 		level.mopScript.SendMessage("SetPowerUpActive", PowerUpActive.Energy);

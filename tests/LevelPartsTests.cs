@@ -37,11 +37,12 @@ public class LevelPartsTests : GameTest
 	[Fact]
 	public void TrashIsCollectedOnceAMagnetPullsItAndARestartPutsItBack()
 	{
-		GameObject bottle = null, can = null;
+		GameObject bottle = null, can = null, peel = null;
 		LevelHost level = new LevelHost(1, 2, () =>
 		{
 			bottle = Trash("Bottle", new Vector3(5, 0, 0), TrashType.Bottle, TrashClass.Glass);
 			can = Trash("Can", new Vector3(10, 0, 0), TrashType.Can, TrashClass.Metal);
+			peel = Trash("Peel", new Vector3(9, 0, 0), TrashType.Peel, TrashClass.Organic);
 		});
 		Engine.Run(1.1f);
 		Touch(level.mop, bottle);
@@ -54,6 +55,7 @@ public class LevelPartsTests : GameTest
 
 		GameObject magnet = Trigger("Magnet", null, new Vector3(8, 2, 0));
 		Touch(magnet, can);
+		Touch(magnet, peel);
 		Engine.Run(0.2f);
 		Assert.Equal(new Vector3(8, 2, 0), can.transform.position);
 		Touch(level.mop, can);
@@ -64,6 +66,9 @@ public class LevelPartsTests : GameTest
 		Assert.True(bottle.GetComponent<Collider2D>().enabled);
 		Assert.True(can.transform.Find("Sprite").gameObject.activeSelf);
 		Assert.Equal(Vector3.zero, can.transform.localPosition);
+		// One the magnet pulled and the Mop never took goes back too, and follows it no more.
+		LevelHost.Status(MissionStatus.isPlaying);
+		Assert.Equal(Vector3.zero, peel.transform.localPosition);
 	}
 
 	static GameObject PowerUp<T>(string name, Vector3 position, GameObject parent = null) where T : MonoBehaviour
@@ -247,6 +252,41 @@ public class LevelPartsTests : GameTest
 	}
 
 	[Fact]
+	public void ALineSetToItsLeftEndCarriesTheMopThereAndNoLineItLeftPullsItAgain()
+	{
+		Engine.platform = RuntimePlatform.WindowsPlayer;
+		GameObject zipLine = null, zipLine2 = null, rope = null;
+		LevelHost level = new LevelHost(5, 2, () =>
+		{
+			zipLine = Line<ZipLine>("ZipLinePost", new Vector3(20, 0, 0), "ConnectorL", "ConnectorR");
+			zipLine.GetComponent<ZipLine>().direction = ZipLineDirection.Left;
+			zipLine2 = Line<ZipLine2>("ZipLine2Post", new Vector3(40, 0, 0), "ConnectorL", "ConnectorR");
+			zipLine2.GetComponent<ZipLine2>().direction = ZipLineDirection2.Left;
+			rope = Line<SlideRope>("RopePost", new Vector3(60, 0, 0), "CLeft", "CRight");
+			rope.GetComponent<SlideRope>().direction = ZipLineDirection.Left;
+		});
+		Engine.Run(1.1f);
+		Collider2D hanging = level.mop.transform.Find("HangingCollider").GetComponent<Collider2D>();
+		foreach (GameObject line in new[] { zipLine, zipLine2, rope })
+		{
+			// The body passing through the line does not let go of it.
+			Vector3 start = line.transform.parent.position + new Vector3(1, 1.5f, 0);
+			level.mop.transform.position = start;
+			Engine.Contact(hanging, line.GetComponent<Collider2D>());
+			Engine.Contact(level.mop.GetComponent<Collider2D>(), line.GetComponent<Collider2D>());
+			Engine.Contact(level.mop.GetComponent<Collider2D>(), line.GetComponent<Collider2D>(), ContactPhase.Exit);
+			Engine.Run(0.5f);
+			Assert.Equal(start.x - 3, level.mop.transform.position.x, 2);
+			Assert.Equal(start.y, level.mop.transform.position.y, 2);
+
+			// The hanging collider leaves the line before the Mop lets go of it.
+			Engine.Contact(hanging, line.GetComponent<Collider2D>(), ContactPhase.Exit);
+			Press(KeyCode.Space);
+			Assert.Equal(MopStatus.isJumping, level.mopScript.GetMopStatus());
+		}
+	}
+
+	[Fact]
 	public void TheWiredTaxiCarriesTheHiddenMopToItsTopPostAndReturnsThreeSecondsLater()
 	{
 		GameObject taxi = null, post = null;
@@ -277,6 +317,16 @@ public class LevelPartsTests : GameTest
 		Assert.True(taxi.GetComponent<Collider2D>().enabled);
 		Assert.Equal(5f, taxi.transform.position.y);
 		Assert.Equal(Direction.Down, taxi.GetComponent<WiredTaxiScript>().direction);
+
+		// A restart before the return trip puts the taxi back on its way up, and it stays so.
+		Touch(level.mop, taxi);
+		Engine.Run(0.5f);
+		Touch(taxi, post);
+		level.mopScript.SendMessage("SetRestart");
+		Engine.Frame();
+		Engine.Run(3.1f);
+		Assert.Equal(new Vector3(50, 0, 0), taxi.transform.position);
+		Assert.Equal(Direction.Up, taxi.GetComponent<WiredTaxiScript>().direction);
 	}
 
 	[Fact]

@@ -41,6 +41,28 @@ public class MainMenuTests : GameTest
 	}
 
 	[Fact]
+	public void TheTowerPushesTheMopThroughTheFloorForASecondAndThenLetsItGo()
+	{
+		MainSceneHost scene = new MainSceneHost();
+		// A long camera pan: the logo and the Mop's coming out wait for its end.
+		scene.cameras.GetComponent<Animation>().lengths[""] = 10;
+		Engine.Frame();
+		Engine.Contact(scene.enemy.GetComponent<Collider2D>(), scene.tower.GetComponent<Collider2D>());
+		Engine.Run(1.1f);
+		Assert.True(scene.mop.GetComponent<CircleCollider2D>().isTrigger);
+		Assert.NotNull(scene.mop.GetComponent<Rigidbody2D>());
+		Engine.Run(1f);
+		Assert.False(scene.mop.GetComponent<CircleCollider2D>().isTrigger);
+		Assert.Null(scene.mop.GetComponent<Rigidbody2D>());
+		// Each was scheduled once, not again on every pushed frame.
+		Assert.False(scene.enemy.GetComponent<enemyCrushed>().IsInvoking("DestroyMop"));
+		float x = scene.mop.transform.position.x;
+		Engine.Run(1f);
+		Assert.Equal(x, scene.mop.transform.position.x);
+		Assert.False(scene.mop.GetComponent<CircleCollider2D>().isTrigger);
+	}
+
+	[Fact]
 	public void AClickSkipsTheIntroOnlyAfterTheFirstSecond()
 	{
 		MainSceneHost scene = new MainSceneHost();

@@ -63,6 +63,24 @@ public class MissionPlayTests : GameTest
 	}
 
 	[Fact]
+	public void AvoidObjectivesAreJudgedAtTheFinishForTheirOwnTypeAtOrUnderTheirLimit()
+	{
+		LevelHost level = new LevelHost(2, 1, null, (ObjectiveType.Avoid, ObjectType.Enemy, 2), (ObjectiveType.Avoid, ObjectType.PowerUp, 1),
+			(ObjectiveType.Avoid, ObjectType.PowerUp, 0), (ObjectiveType.Avoid, ObjectType.Enemy, 0));
+		ObjectiveScript[] objectives = level.manager.GetComponents<ObjectiveScript>();
+		objectives[0].enemyType = EnemyType.Socker;
+		objectives[1].powerUpType = PowerUpType.Energy;
+		objectives[2].powerUpType = PowerUpType.Magnet;
+		objectives[3].enemyType = EnemyType.Drante;
+		Engine.Run(1.1f);
+		level.manager.DamageCount(EnemyType.Drante);
+		level.manager.PowerUpCount(PowerUpType.Energy);
+		Assert.Equal(ObjectiveStatus.Pending, Run(level.manager)[1]);
+		LevelHost.Status(MissionStatus.isFinished);
+		Assert.Equal(new[] { ObjectiveStatus.Complete, ObjectiveStatus.Complete, ObjectiveStatus.Complete, ObjectiveStatus.Pending }, Run(level.manager));
+	}
+
+	[Fact]
 	public void TheBriefingListsTheObjectivesAndATouchWhilePlayingHidesIt()
 	{
 		LevelHost level = new LevelHost(1, 2);
@@ -113,6 +131,12 @@ public class MissionPlayTests : GameTest
 		Engine.Run(1.1f);
 		Assert.Equal("IconCompleteAnimation", complete.Find("Icon").GetComponent<Animation>().playing);
 		Engine.Run(3f);
+		Assert.Equal("NotificationExitAnimation", panel.playing);
+
+		// A completion while the panel slides out comes in and leaves again.
+		level.manager.TrashCount(TrashType.Can, TrashClass.Metal);
+		Assert.Equal("NotificationEnterAnimation", panel.playing);
+		Engine.Run(4.1f);
 		Assert.Equal("NotificationExitAnimation", panel.playing);
 	}
 

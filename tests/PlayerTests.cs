@@ -166,6 +166,36 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
+	public void AHitInTheWaterThatTakesTheLastBatteryExplodesTheMop()
+	{
+		LevelHost level = Level();
+		GameObject water = new GameObject("Water", typeof(BoxCollider2D));
+		water.GetComponent<Collider2D>().isTrigger = true;
+		Touch(level, water);
+		level.healthBar.SendMessage("DecreaseLife");
+		level.healthBar.SendMessage("DecreaseLife");
+		level.mopScript.SendMessage("DamageUp");
+		Engine.Run(0.4f);
+		Assert.Equal(MopStatus.isExploiting, Status(level));
+		Assert.Equal("PreExplotionWater", Clip(level));
+	}
+
+	[Fact]
+	public void OnATouchScreenATapThatAlsoClicksJumpsOnce()
+	{
+		LevelHost level = Level();
+		Press(KeyCode.Space);
+		Engine.Run(1f);
+		Engine.touches.Add(new Touch { phase = TouchPhase.Began });
+		Engine.mouseButtons[0] = true;
+		Engine.Frame();
+		Engine.touches.Clear();
+		Engine.mouseButtons[0] = false;
+		Assert.Equal(MopStatus.isJumping, Status(level));
+		Assert.Equal(new Vector2(4, 9), Velocity(level));
+	}
+
+	[Fact]
 	public void ContactsByNameTurnTheMopMarkTheBaseAndSalute()
 	{
 		LevelHost level = Level();
@@ -256,6 +286,8 @@ public class PlayerTests : GameTest
 		Assert.Equal("PreExplotion", Clip(level));
 		GameObject old = level.mop;
 		Engine.Run(1.1f);
+		// The burst body stays where it is.
+		Assert.Equal(0f, old.GetComponent<Rigidbody2D>().gravityScale);
 		Assert.True(old.transform.Find("Pieces").gameObject.activeSelf);
 		Assert.True(old.transform.Find("AfterExplotionSmoke").GetComponent<ParticleEmitter>().emit);
 		Engine.Run(2.5f);

@@ -152,5 +152,11 @@ public class SceneChangeTests : GameTest
 		infoScene.GetAsync().allowSceneActivation = true;
 		Engine.Frame();
 		Assert.Equal("Level_5_1", Application.loadedLevelName);
+
+		GlobalVariables.loadLevelAsync = "Level_3_1";
+		Engine.RegisterScene("LoadingScreen", () => LoadingHost.Build().AddComponent<LoadingScript>());
+		Engine.LoadScene("LoadingScreen");
+		Engine.Run(0.1f);
+		Assert.Equal("Level_3_1", Application.loadedLevelName);
 	}
 }
