@@ -71,18 +71,26 @@ public class BossTests : GameTest
 		Assert.Equal("bossLifeSquare_on", arena.boss.transform.Find("Health/Life5").GetComponent<tk2dSprite>().CurrentSprite.name);
 	}
 
-	[Fact]
-	public void TheOneLifeBossRisesAndFallsToASingleHit()
+	/// <summary>The one-life boss in its arena, a second into the level.</summary>
+	static BossArena OneLifeBoss(out LevelHost level)
 	{
 		BossArena arena = null;
-		LevelHost level = new LevelHost(5, 10, () => arena = new BossArena(typeof(BossScript)));
+		LevelHost host = new LevelHost(5, 10, () => arena = new BossArena(typeof(BossScript)));
 		// Its roar shakes the arena's camera, here switched off.
 		Engine.Build(() =>
 		{
-			arena.Cameras(level.cameras);
-			level.cameras.AddComponent<BossCamerasScriptLevel>().enabled = false;
+			arena.Cameras(host.cameras);
+			host.cameras.AddComponent<BossCamerasScriptLevel>().enabled = false;
 		});
 		Engine.Run(1.1f);
+		level = host;
+		return arena;
+	}
+
+	[Fact]
+	public void TheOneLifeBossRisesAndFallsToASingleHit()
+	{
+		BossArena arena = OneLifeBoss(out LevelHost level);
 		Assert.Equal(new Vector3(4, -9, 0), arena.boss.transform.position);
 		Engine.Contact(arena.boss.GetComponent<Collider>(), level.mop.transform.Find("Mop3D").GetComponent<Collider>());
 		Engine.Run(4f);
@@ -96,14 +104,7 @@ public class BossTests : GameTest
 	[Fact]
 	public void AHitWhileTheOneLifeBossStillRisesExplodesItAndItStaysDown()
 	{
-		BossArena arena = null;
-		LevelHost level = new LevelHost(5, 10, () => arena = new BossArena(typeof(BossScript)));
-		Engine.Build(() =>
-		{
-			arena.Cameras(level.cameras);
-			level.cameras.AddComponent<BossCamerasScriptLevel>().enabled = false;
-		});
-		Engine.Run(1.1f);
+		BossArena arena = OneLifeBoss(out LevelHost level);
 		Engine.Contact(arena.boss.GetComponent<Collider>(), level.mop.transform.Find("Mop3D").GetComponent<Collider>());
 		Engine.Run(0.3f);
 		arena.boss.SendMessage("OnParticleCollision", level.mop);
