@@ -304,8 +304,9 @@ public class TentaklesEnemyScript : MonoBehaviour {
 			return;
 		}
 		// Back to the swimming collider shape, which Start does not restore.
-		(GetComponent<Collider2D>() as BoxCollider2D).size = new Vector2(1.3f, 2.01f);
-		(GetComponent<Collider2D>() as BoxCollider2D).offset = new Vector2(0.01f, -0.135f);
+		BoxCollider2D colliderTmp = GetComponent<Collider2D>() as BoxCollider2D;
+		colliderTmp.size = new Vector2(1.3f, 2.01f);
+		colliderTmp.offset = new Vector2(0.01f, -0.135f);
 		//Começa o inimigo novamente
 		Start();
 	}
