@@ -40,8 +40,7 @@ public class BossCamerasScript : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		MissionStatus missionStatus = MissionManagerScript.missionStatus;
-		switch(missionStatus)
+		switch(MissionManagerScript.missionStatus)
 		{
 		case MissionStatus.isRestarted:
 			SetRestart();
@@ -71,8 +70,7 @@ public class BossCamerasScript : MonoBehaviour
 			return;
 		}
         
-		MopStatus ms = mopScript.GetMopStatus();
-		switch (ms)
+		switch (mopScript.GetMopStatus())
 		{
 		case MopStatus.isCrashing:
 			CrashingCamera();
@@ -141,8 +139,7 @@ public class BossCamerasScript : MonoBehaviour
                 
 		// The boss status alone picks the shot; the mop status only matters to the older routine
 		// above.
-		BossStatus bossStatus = bossScript.GetStatus();
-		switch (bossStatus)
+		switch (bossScript.GetStatus())
 		{
 		case BossStatus.isExploiting:
 			ExploitingCamera();
@@ -568,7 +565,7 @@ public class BossCamerasScript : MonoBehaviour
     
 	private void GetRecycleBasePosition()
 	{
-		recycleBasePos = (Vector2)GameObject.FindGameObjectWithTag("RecycleBase").transform.position;
+		recycleBasePos = GameObject.FindGameObjectWithTag("RecycleBase").transform.position;
 		float offsetX = -3.75f;
 		float offsetY = 2.0f;
 		// A base mirrored with x scale -1 flips the side offset so the frame stays on its open

@@ -54,8 +54,7 @@ public class BossScriptLevel : MonoBehaviour {
 	
 	//------------------------------------------------------------
 	void Update () {
-		MissionStatus actualStatus = MissionManagerScript.missionStatus;
-		switch(actualStatus) {
+		switch(MissionManagerScript.missionStatus) {
 			case MissionStatus.isPlaying:
 				break;
 			case MissionStatus.isPaused:

@@ -54,9 +54,7 @@ public class CamerasScript : MonoBehaviour{
 	/// Unitys function that update the gameobject in every frames. 
 	/// </summary>
 	void Update() {
-		// The status is read once into a local, so the switch sees a single value for the frame.
-		MissionStatus temp = MissionManagerScript.missionStatus;
-		switch(temp) {
+		switch(MissionManagerScript.missionStatus) {
 		case MissionStatus.isRestarted:
 			SetRestart();
 			break;

@@ -22,7 +22,7 @@ public class EnemyDetectorScript : MonoBehaviour {
 		}
 
 		isMopNear = true;
-		base.transform.parent.SendMessage("EnemyAttack");
+		transform.parent.SendMessage("EnemyAttack");
 
 	}
 

@@ -17,8 +17,7 @@ public class MovingAreaScriptLevel : MonoBehaviour {
 	}
 	
 	void Update () {
-		MissionStatus actualStatus = MissionManagerScript.missionStatus;
-		switch(actualStatus) {
+		switch(MissionManagerScript.missionStatus) {
 			case MissionStatus.isPlaying:
 				break;
 			case MissionStatus.isRestarted:

@@ -22,8 +22,7 @@ public class RandomSoapBombScriptLevel : MonoBehaviour {
 	}
 	
 	void Update() {
-		MissionStatus actualStatus = MissionManagerScript.missionStatus;
-		switch(actualStatus) {
+		switch(MissionManagerScript.missionStatus) {
 			case MissionStatus.isPlaying:
 				if (this.isReset) {
 					this.isReset = false;	

@@ -102,11 +102,8 @@ public class ZipLine : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        //Mission Status to determine when to restart script
-        MissionStatus tempMissionStatus = MissionManagerScript.missionStatus;
-
         //Checking the mission status
-        switch (tempMissionStatus)
+        switch (MissionManagerScript.missionStatus)
         {
             //Mission is restarted
             case MissionStatus.isRestarted:
