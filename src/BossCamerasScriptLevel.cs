@@ -252,40 +252,40 @@ public class BossCamerasScriptLevel : MonoBehaviour
         this.backCamera.ZoomFactor = Mathf.Lerp(this.backCamera.ZoomFactor, 1f, 0.05f);
         this.frontCamera.ZoomFactor = Mathf.Lerp(this.frontCamera.ZoomFactor, 1f, 0.05f);
 
-        float f;
+        float newX;
         // The hero's x picks one of three fixed targets, 243.5, 244 or 244.5, so the camera only
         // nudges half a unit while the arena stays framed.
         if (this.mop.transform.position.x < 243f)
         {
-            f = Mathf.Lerp(this.transform.position.x, 243.5f, 0.01f);
+            newX = Mathf.Lerp(this.transform.position.x, 243.5f, 0.01f);
         }
         else if (this.mop.transform.position.x > 245f)
         {
-            f = Mathf.Lerp(this.transform.position.x, 244.5f, 0.01f);
+            newX = Mathf.Lerp(this.transform.position.x, 244.5f, 0.01f);
         }
         else
         {
-            f = Mathf.Lerp(this.transform.position.x, 244f, 0.01f);
+            newX = Mathf.Lerp(this.transform.position.x, 244f, 0.01f);
         }
 
-        float f2;
+        float newY;
 		// Same banding on height: below 10, between 10 and 12, and above 12 give targets 6, 8 and
 		// 10.
 		if (this.mop.transform.position.y < 10f)
 		{
-			f2 = Mathf.Lerp(this.transform.position.y, 6f, 0.01f);
+			newY = Mathf.Lerp(this.transform.position.y, 6f, 0.01f);
 		}
 		else if (this.mop.transform.position.y > 12f)
 		{
-			f2 = Mathf.Lerp(this.transform.position.y, 10f, 0.01f);
+			newY = Mathf.Lerp(this.transform.position.y, 10f, 0.01f);
 		} 
 		else
 		{
-			f2 = Mathf.Lerp(this.transform.position.y, 8f, 0.01f);
+			newY = Mathf.Lerp(this.transform.position.y, 8f, 0.01f);
 		}
 
         // z is pinned to -10 on every move so the rig stays in front of the 2D scene.
-        this.transform.position = new Vector3(f, f2, -10f);
+        this.transform.position = new Vector3(newX, newY, -10f);
 	}
 
 
@@ -297,35 +297,35 @@ public class BossCamerasScriptLevel : MonoBehaviour
 		this.backCamera.ZoomFactor = Mathf.Lerp(this.backCamera.ZoomFactor, 1f, 0.05f);
 		this.frontCamera.ZoomFactor = Mathf.Lerp(this.frontCamera.ZoomFactor, 1f, 0.05f);
 
-		float f;
+		float newX;
 		if (this.mop.transform.position.x < 243f)
 		{
-			f = Mathf.Lerp(this.transform.position.x, 3.5f, 0.1f);
+			newX = Mathf.Lerp(this.transform.position.x, 3.5f, 0.1f);
 		}
 		else if (this.mop.transform.position.x > 245f)
 		{
-			f = Mathf.Lerp(this.transform.position.x, 4.5f, 0.1f);
+			newX = Mathf.Lerp(this.transform.position.x, 4.5f, 0.1f);
 		} 
 		else
 		{
-			f = Mathf.Lerp(this.transform.position.x, 4f, 0.1f);
+			newX = Mathf.Lerp(this.transform.position.x, 4f, 0.1f);
 		}
 
-		float f2;
+		float newY;
 		if (this.mop.transform.position.y < 10f)
 		{
-			f2 = Mathf.Lerp(this.transform.position.y, 6f, 0.1f);
+			newY = Mathf.Lerp(this.transform.position.y, 6f, 0.1f);
 		}
 		else if (this.mop.transform.position.y > 12f)
 		{
-			f2 = Mathf.Lerp(this.transform.position.y, 10f, 0.1f);
+			newY = Mathf.Lerp(this.transform.position.y, 10f, 0.1f);
 		} 
 		else
 		{
-			f2 = Mathf.Lerp(this.transform.position.y, 8f, 0.1f);
+			newY = Mathf.Lerp(this.transform.position.y, 8f, 0.1f);
 		}
 
-		this.transform.position = new Vector3(f, f2, -10f);
+		this.transform.position = new Vector3(newX, newY, -10f);
 	}
 
 	//Cameras
@@ -379,19 +379,19 @@ public class BossCamerasScriptLevel : MonoBehaviour
 
 	private void CrashingCamera()
 	{
-		float mod;
+		float offsetX;
 
 		// The camera leads 4 units ahead of the way the hero faces.
 		if (this.mopScript.GetMopIsLookingRight())
 		{
-			mod = 4f;
+			offsetX = 4f;
 		}
 		else
 		{
-			mod = -4f;
+			offsetX = -4f;
 		}
 
-		float newX = Mathf.Lerp(this.transform.position.x, this.mop.transform.position.x + mod, 0.075f);
+		float newX = Mathf.Lerp(this.transform.position.x, this.mop.transform.position.x + offsetX, 0.075f);
 		// The lerp goes from the current y to itself, so height never changes in this shot.
 		float newY = Mathf.Lerp(this.transform.position.y, this.transform.position.y, 0.05f);
 
@@ -467,22 +467,22 @@ public class BossCamerasScriptLevel : MonoBehaviour
 
 	private void TerrainCamera()
 	{
-		float mod;
+		float offsetX;
 
 		if (this.mopScript.GetMopIsLookingRight())
 		{
-			mod = 4f;
+			offsetX = 4f;
 		}
 		else
 		{
-			mod = -4f;
+			offsetX = -4f;
 		}
 
 		this.mainCamera.ZoomFactor = Mathf.Lerp(this.mainCamera.ZoomFactor, 1f, 0.05f);
 		this.backCamera.ZoomFactor = this.mainCamera.ZoomFactor;
 		this.frontCamera.ZoomFactor = this.backCamera.ZoomFactor;
 
-		float newX = Mathf.Lerp(this.transform.position.x, this.mop.transform.position.x + mod, 0.05f);
+		float newX = Mathf.Lerp(this.transform.position.x, this.mop.transform.position.x + offsetX, 0.05f);
 		float newY = Mathf.Lerp(this.transform.position.y, this.mop.transform.position.y + 3f, 0.05f);
 
 		this.transform.position = new Vector3(newX, newY, -10f);
@@ -491,22 +491,22 @@ public class BossCamerasScriptLevel : MonoBehaviour
 
 	private void PlatformCamera()
 	{
-		float mod;
+		float offsetX;
 
 		if (this.mopScript.GetMopIsLookingRight())
 		{
-			mod = 4f;
+			offsetX = 4f;
 		}
 		else
 		{
-			mod = -4f;
+			offsetX = -4f;
 		}
 
 		this.mainCamera.ZoomFactor = Mathf.Lerp(this.mainCamera.ZoomFactor, 1f, 0.05f);
 		this.backCamera.ZoomFactor = this.mainCamera.ZoomFactor;
 		this.frontCamera.ZoomFactor = this.backCamera.ZoomFactor;
 
-		float newX = Mathf.Lerp(this.transform.position.x, this.mop.transform.position.x + mod, 0.05f);
+		float newX = Mathf.Lerp(this.transform.position.x, this.mop.transform.position.x + offsetX, 0.05f);
 		float newY = Mathf.Lerp(this.transform.position.y, this.mop.transform.position.y, 0.05f);
 
 		this.transform.position = new Vector3(newX, newY, -10f);
@@ -532,18 +532,18 @@ public class BossCamerasScriptLevel : MonoBehaviour
 			this.GetCameraTime();
 		}
 
-		float mod;
+		float offsetX;
 
 		if (this.mopScript.GetMopIsLookingRight())
 		{
-			mod = 4f;
+			offsetX = 4f;
 		}
 		else
 		{
-			mod = -4f;
+			offsetX = -4f;
 		}
 
-		float newX = Mathf.Lerp(this.transform.position.x, this.mop.transform.position.x + mod, 0.05f);
+		float newX = Mathf.Lerp(this.transform.position.x, this.mop.transform.position.x + offsetX, 0.05f);
 		// cameraTime is used here as a per-step lerp factor, not as a duration.
 		float newY = Mathf.Lerp(this.transform.position.y, this.mop.transform.position.y, this.cameraTime);
 
@@ -561,52 +561,52 @@ public class BossCamerasScriptLevel : MonoBehaviour
 		{
 			Debug.DrawRay(new Vector2(this.mop.transform.position.x, this.mop.transform.position.y - 0.51f), -Vector2.up * 100, Color.yellow);
 
-			float _distanceFromTerrain = Mathf.Abs(hit.point.y - this.mop.transform.position.y);
+			float distance = Mathf.Abs(hit.point.y - this.mop.transform.position.y);
 
 			// Each whole unit of height adds 0.01 to the vertical follow rate, up to 0.1 at 9
 			// units or more. For example, a drop of 3.4 gives 0.04, so a long fall is tracked
 			// faster than a short hop.
-			if (_distanceFromTerrain < 1f)
+			if (distance < 1f)
 			{
 				this.cameraTime = 0.01f;
 			}
 			else
-                if (_distanceFromTerrain < 2f)
+                if (distance < 2f)
 			{
 				this.cameraTime = 0.02f;
 			}
 			else
-                    if (_distanceFromTerrain < 3f)
+                    if (distance < 3f)
 			{
 				this.cameraTime = 0.03f;
 			}
 			else
-                        if (_distanceFromTerrain < 4f)
+                        if (distance < 4f)
 			{
 				this.cameraTime = 0.04f;
 			}
 			else
-                            if (_distanceFromTerrain < 5f)
+                            if (distance < 5f)
 			{
 				this.cameraTime = 0.05f;
 			}
 			else
-                                if (_distanceFromTerrain < 6f)
+                                if (distance < 6f)
 			{
 				this.cameraTime = 0.06f;
 			}
 			else
-                                    if (_distanceFromTerrain < 7f)
+                                    if (distance < 7f)
 			{
 				this.cameraTime = 0.07f;
 			}
 			else
-                                        if (_distanceFromTerrain < 8f)
+                                        if (distance < 8f)
 			{
 				this.cameraTime = 0.08f;
 			}
 			else
-                                            if (_distanceFromTerrain < 9f)
+                                            if (distance < 9f)
 			{
 				this.cameraTime = 0.09f;
 			}

@@ -124,8 +124,8 @@ public class CamerasScriptBoss : MonoBehaviour {
 
 	void MopSalutingCamera(){
 		float zoomFactor = 2.5f;
-		float yPosition = -1.75f;
-		float ySpread = 0.5f;
+		float xOffset = -1.75f;
+		float yOffset = 0.5f;
 		// A broken base widens the framing: zoom 1.7 on screens of aspect 1.7 or more, otherwise
 		// 1.4, and the camera is raised.
 		if (recycleBase.name == "BrokenRecycleBase"){
@@ -133,17 +133,17 @@ public class CamerasScriptBoss : MonoBehaviour {
 				zoomFactor = 1.7f;
 			else 
 				zoomFactor = 1.4f;
-			yPosition = 4.5f;
-			ySpread = 2f;
+			xOffset = 4.5f;
+			yOffset = 2f;
 		}
 		mainCamera.ZoomFactor = Mathf.Lerp(mainCamera.ZoomFactor, zoomFactor, 0.05f);
 		backCamera.ZoomFactor = mainCamera.ZoomFactor;
 		frontCamera.ZoomFactor = backCamera.ZoomFactor;
-		// Looking right uses the yPosition value as the x offset; looking left always uses +1.75.
-		float xpos = Mathf.Lerp(transform.position.x, mop.transform.position.x + yPosition, 0.05f);
+		// Looking left always uses an x offset of +1.75.
+		float xpos = Mathf.Lerp(transform.position.x, mop.transform.position.x + xOffset, 0.05f);
 		if(!mopScript.GetMopIsLookingRight())
 			xpos = Mathf.Lerp(transform.position.x, mop.transform.position.x + 1.75f, 0.05f);
-		float ypos = Mathf.Lerp(transform.position.y, mop.transform.position.y + ySpread, 0.05f);
+		float ypos = Mathf.Lerp(transform.position.y, mop.transform.position.y + yOffset, 0.05f);
 		transform.position = new Vector3(xpos, ypos, -10f);
 	}
 
@@ -280,29 +280,29 @@ public class CamerasScriptBoss : MonoBehaviour {
 	void GetCameraTime(){
 		// Casts from just below the hero's centre so the ray does not start inside the hero's own
 		// collider.
-		RaycastHit2D hitd2d = Physics2D.Raycast(new Vector2(mop.transform.position.x, mop.transform.position.y - 0.51f), -Vector2.up * 100f);
-		if (hitd2d){
+		RaycastHit2D hit = Physics2D.Raycast(new Vector2(mop.transform.position.x, mop.transform.position.y - 0.51f), -Vector2.up * 100f);
+		if (hit){
 			Debug.DrawRay(new Vector2(mop.transform.position.x, mop.transform.position.y - 0.51f), -Vector2.up * 100f, Color.yellow);
-			float d = Mathf.Abs(hitd2d.point.y - mop.transform.position.y);
+			float distance = Mathf.Abs(hit.point.y - mop.transform.position.y);
 			// Ground distance picks 0.01 per whole unit, e.g. 3.4 units gives 0.04, capped at 0.10
 			// from 9 units on.
-			if (d < 1f)
+			if (distance < 1f)
 				cameraTime = 1f * 0.01f;
-			else if(d < 2f)
+			else if(distance < 2f)
 				cameraTime = 2f * 0.01f;
-			else if(d < 3f)
+			else if(distance < 3f)
 				cameraTime = 3f * 0.01f;
-			else if(d < 4f)
+			else if(distance < 4f)
 				cameraTime = 4f * 0.01f;
-			else if(d < 5f)
+			else if(distance < 5f)
 				cameraTime = 5f * 0.01f;
-			else if(d < 6f)
+			else if(distance < 6f)
 				cameraTime = 6f * 0.01f;
-			else if(d < 7f)
+			else if(distance < 7f)
 				cameraTime = 7f * 0.01f;
-			else if(d < 8f)
+			else if(distance < 8f)
 				cameraTime = 8f * 0.01f;
-			else if(d < 9f)
+			else if(distance < 9f)
 				cameraTime = 9f * 0.01f;
 			else
 				cameraTime = 10 * 0.01f;
