@@ -243,16 +243,16 @@ public class BossScript : MonoBehaviour
             {
                 head.GetComponent<tk2dSprite>().color = Color.yellow;
                 body.GetComponent<tk2dSprite>().color = Color.yellow;
-                for (int i2 = 0 ; i2 < 6 ; i2++)
+                for (int j = 0 ; j < 6 ; j++)
                 {
-                    legs[i2].GetComponent<tk2dSprite>().color = Color.yellow;
+                    legs[j].GetComponent<tk2dSprite>().color = Color.yellow;
                 }
             }else{
                 head.GetComponent<tk2dSprite>().color = Color.white;
                 body.GetComponent<tk2dSprite>().color = Color.white;
-                for (int i2 = 0 ; i2 < 6 ; i2++)
+                for (int j = 0 ; j < 6 ; j++)
                 {
-                    legs[i2].GetComponent<tk2dSprite>().color = Color.white;
+                    legs[j].GetComponent<tk2dSprite>().color = Color.white;
                 }
             }
             yield return new WaitForSeconds(0.05f);
@@ -291,9 +291,9 @@ public class BossScript : MonoBehaviour
             opacitySprite -= 0.2f;
             head.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, opacitySprite);
             body.GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, opacitySprite);
-            for(int i2 = 0 ; i2 < 6 ; i2++)
+            for(int j = 0 ; j < 6 ; j++)
             {
-                legs[i2].GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, opacitySprite);
+                legs[j].GetComponent<tk2dSprite>().color = new Color(1f, 1f, 1f, opacitySprite);
             }
             yield return new WaitForSeconds(0.6f);
         }

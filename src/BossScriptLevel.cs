@@ -277,17 +277,16 @@ public class BossScriptLevel : MonoBehaviour {
 	}
 	
 	IEnumerator Dying() {
-		// Holds the x that shakes between 243.95 and 244.05 as the boss sinks. Despite its name,
-		// it is not a colour.
-		float smokeColor = 244f;
-		for (float newY2 = -0.3f; newY2 > -9f; newY2 -= 0.1f) {
+		// Holds the x that shakes between 243.95 and 244.05 as the boss sinks.
+		float x = 244f;
+		for (float y = -0.3f; y > -9f; y -= 0.1f) {
 			yield return new WaitForSeconds (0.025f);
-			if (smokeColor >= 244f) {
-				smokeColor = 243.95f;
+			if (x >= 244f) {
+				x = 243.95f;
 			} else {
-				smokeColor = 244.05f;
+				x = 244.05f;
 			}
-			this.transform.position = new Vector2 (smokeColor, newY2);
+			this.transform.position = new Vector2 (x, y);
 		}
 		yield return new WaitForSeconds (0.025f);
 		this.destroyed.transform.FindChild ("ExplotionSmoke").GetComponent<EllipsoidParticleEmitter>().emit = false;

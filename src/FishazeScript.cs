@@ -131,25 +131,25 @@ public class FishazeScript : MonoBehaviour {
 		killedParticle.Play();
 		this.sprite.GetComponent<Renderer>().enabled = false;
 		
-		int axeRandom = 1;
-		Vector3 axeDirection = Vector3.up;
+		int axisRandom = 1;
+		Vector3 axisDirection = Vector3.up;
 		int forceRandom = 1;
 		float forceToApply = 250f;
 		
 		for(int i=0; i<5; i++){
 			
 			// Random.Range with ints excludes the upper bound, so both picks are 1, 2 or 3.
-			axeRandom =  Random.Range(1,4);
+			axisRandom =  Random.Range(1,4);
 			
-			switch(axeRandom){
+			switch(axisRandom){
 				case 1:
-					axeDirection = Vector3.right;
+					axisDirection = Vector3.right;
 					break;
 				case 2:
-					axeDirection = Vector3.left;
+					axisDirection = Vector3.left;
 					break;
 				case 3:
-					axeDirection = Vector3.up;
+					axisDirection = Vector3.up;
 					break;
 			}
 			
@@ -169,7 +169,7 @@ public class FishazeScript : MonoBehaviour {
 			
 			part[i].GetComponent<Rigidbody2D>().gravityScale = 0.25f;
 			// The force is halved, so each piece gets 120, 135 or 150 along right, left or up.
-			part[i].GetComponent<Rigidbody2D>().AddForce(axeDirection*forceToApply/2);
+			part[i].GetComponent<Rigidbody2D>().AddForce(axisDirection*forceToApply/2);
 			part[i].GetComponent<Renderer>().enabled = true;
 			
 		}

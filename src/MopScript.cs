@@ -1104,10 +1104,10 @@ public class MopScript : MonoBehaviour
 	/// </summary>
 	private void Exploiting()
 	{
-		int numb1 = 1;
-		Vector3 vect = Vector3.up;
-		int numb2 = 1;
-		float imp = 250.0f;
+		int axisRandom = 1;
+		Vector3 axisDirection = Vector3.up;
+		int forceRandom = 1;
+		float forceToApply = 250.0f;
 		
 		status 										= MopStatus.isExploiting;
 		MissionManagerScript.missionStatus 			= MissionStatus.isFailed;
@@ -1119,39 +1119,39 @@ public class MopScript : MonoBehaviour
 		GetComponent<Collider2D>().enabled 			= false;
 		GetComponent<Rigidbody2D>().velocity 		= new Vector3(0, 0);
 		
-		tk2dSprite[] tk2dSprite = pieces.transform.GetComponentsInChildren<tk2dSprite>();
-		foreach (tk2dSprite tk2dSprites in tk2dSprite)
+		tk2dSprite[] pieceSprites = pieces.transform.GetComponentsInChildren<tk2dSprite>();
+		foreach (tk2dSprite pieceSprite in pieceSprites)
 		{
-			if(tk2dSprites.name != "MopDamage")
+			if(pieceSprite.name != "MopDamage")
 			{
-				numb1 = Random.Range(1, 4);
+				axisRandom = Random.Range(1, 4);
 				
-				switch(numb1)
+				switch(axisRandom)
 				{
-					case 1 : vect = Vector3.right; 	break;
-					case 2 : vect =	Vector3.left; 	break;
-					case 3 : vect = Vector3.up; 	break;
+					case 1 : axisDirection = Vector3.right; 	break;
+					case 2 : axisDirection =	Vector3.left; 	break;
+					case 3 : axisDirection = Vector3.up; 	break;
 				}
 				
-				numb2 = Random.Range(1, 4);
+				forceRandom = Random.Range(1, 4);
 				
-				switch(numb2)
+				switch(forceRandom)
 				{
-					case 1 : imp = 240.0f; 	break;
-					case 2 : imp = 270.0f; 	break;
-					case 3 : imp = 300.0f; 	break;
+					case 1 : forceToApply = 240.0f; 	break;
+					case 2 : forceToApply = 270.0f; 	break;
+					case 3 : forceToApply = 300.0f; 	break;
 				}
 				
 				if(isInWater)
 				{
 					// In water the pieces use gravity 0.4 instead of 1, so they sink slowly.
-					tk2dSprites.GetComponent<Rigidbody2D>().gravityScale = 0.4f;
-					tk2dSprites.GetComponent<Rigidbody2D>().AddForce(vect * imp);
+					pieceSprite.GetComponent<Rigidbody2D>().gravityScale = 0.4f;
+					pieceSprite.GetComponent<Rigidbody2D>().AddForce(axisDirection * forceToApply);
 				}
 				else
 				{
-					tk2dSprites.GetComponent<Rigidbody2D>().gravityScale = 1;
-					tk2dSprites.GetComponent<Rigidbody2D>().AddForce(vect * imp);
+					pieceSprite.GetComponent<Rigidbody2D>().gravityScale = 1;
+					pieceSprite.GetComponent<Rigidbody2D>().AddForce(axisDirection * forceToApply);
 				}
 			}
 		}
@@ -1269,9 +1269,9 @@ public class MopScript : MonoBehaviour
 		
 		spriteAnimator.Play("Flying");
 		
-		int shoot = Random.Range(0, 3);
+		int cry = Random.Range(0, 3);
 		
-		switch(shoot)
+		switch(cry)
 		{
 			case 0 : GameAudio.SFXPlay(GameAudio.SfxMopYaaah, false, 0.8f); break;
 			case 1 : GameAudio.SFXPlay(GameAudio.SfxMopYahoo, false, 0.8f); break;
@@ -1313,9 +1313,9 @@ public class MopScript : MonoBehaviour
 		
 		spriteAnimator.Play("Hanging");
 		
-		int shoot = Random.Range(0, 3);
+		int cry = Random.Range(0, 3);
 		
-		switch(shoot)
+		switch(cry)
 		{
 			case 0 : GameAudio.SFXPlay(GameAudio.SfxMopYaaah, false, 0.8f); break;
 			case 1 : GameAudio.SFXPlay(GameAudio.SfxMopYahoo, false, 0.8f); break;

@@ -35,9 +35,9 @@ public class PricklesScript : MonoBehaviour {
         for (int i = 0; i < 8; i++) {
             // The parent must hold children "Point0" to "Point7"; their renderers are hidden so
             // they act only as markers.
-            var spriteSwim = transform.parent.FindChild("Point" + i).gameObject;
-            spriteSwim.GetComponent<Renderer>().enabled = false;
-            var position = spriteSwim.transform.localPosition;
+            var waypoint = transform.parent.FindChild("Point" + i).gameObject;
+            waypoint.GetComponent<Renderer>().enabled = false;
+            var position = waypoint.transform.localPosition;
             point[i] = new Vector3( position.x, position.y, 0);
         }
     }
