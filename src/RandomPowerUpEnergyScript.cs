@@ -11,9 +11,9 @@ public class RandomPowerUpEnergyScript : MonoBehaviour {
 
     void Start () {
         randomObjects = transform.GetComponentsInChildren<PowerUpEnergyScript>();
-        foreach(PowerUpEnergyScript objects in randomObjects)
+        foreach(PowerUpEnergyScript powerUp in randomObjects)
         {
-            objects.SendMessage( "Enabled" , false );
+            powerUp.SendMessage( "Enabled" , false );
         }
  
         // Needs at least one child power-up for the pick to be valid.
@@ -60,11 +60,11 @@ public class RandomPowerUpEnergyScript : MonoBehaviour {
             return;
         }
 
-        foreach(PowerUpEnergyScript objects in randomObjects)
+        foreach(PowerUpEnergyScript powerUp in randomObjects)
         {
             // Each power-up is reset before being disabled, so a used one comes back fresh.
-            objects.SendMessage( "SetRestart" );
-            objects.SendMessage( "Enabled" , false );
+            powerUp.SendMessage( "SetRestart" );
+            powerUp.SendMessage( "Enabled" , false );
         }
 
         int n = Random.Range( 0 , randomObjects.Length );           
@@ -79,9 +79,9 @@ public class RandomPowerUpEnergyScript : MonoBehaviour {
             return;
         }
          
-        foreach(PowerUpEnergyScript objects in randomObjects)
+        foreach(PowerUpEnergyScript powerUp in randomObjects)
         {
-            objects.SendMessage( "Enabled" , false );
+            powerUp.SendMessage( "Enabled" , false );
         }
 
         int n = Random.Range( 0 , randomObjects.Length );          

@@ -5,7 +5,7 @@ using UnityEngine;
 /// one end anchor.
 /// </summary>
 public class SlideRope : MonoBehaviour {
-	private bool	collision;
+	private bool	isHanging;
 	private MopScript	mop;
 	public float	speed	= 6;
 	private GameObject	cRight;
@@ -29,7 +29,7 @@ public class SlideRope : MonoBehaviour {
 		}
 	}
 	void FixedUpdate(){
-		if(collision)
+		if(isHanging)
 			Hanging();
 	}
 
@@ -37,18 +37,18 @@ public class SlideRope : MonoBehaviour {
 		// The status check keeps a Mop that is already hanging from being sent Hanging again.
 		if(collider.name == "HangingCollider" && mop.GetMopStatus() != MopStatus.isHanging){
 			mop.SendMessage("Hanging");
-			collision = true;
+			isHanging = true;
 		}
 	}
 
 	void OnTriggerExit2D(Collider2D collider){
 		// Only the hanging collider leaving clears the flag.
 		if(collider.name == "HangingCollider")
-			collision = false;
+			isHanging = false;
 	}
 
 	void DisableZipLine(){
-		collision = false;
+		isHanging = false;
 	}
 
 	//매달리는 동작
