@@ -591,7 +591,7 @@ public class DataManager : MonoBehaviour
 	{
 		Sprite newSprite = null;
 		// The text must exactly match an ObjectType name, or Enum.Parse throws.
-		ObjectType type = (ObjectType) (int) Enum.Parse (typeof(ObjectType), text);
+		ObjectType type = (ObjectType) Enum.Parse (typeof(ObjectType), text);
 		ObjectiveStatus curobjective = (ObjectiveStatus)status;
 		// Each type uses a pair in statusObjective: the even index is complete and the odd index
 		// is not. An unknown type returns null.

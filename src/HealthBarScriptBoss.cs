@@ -20,8 +20,7 @@ public class HealthBarScriptBoss : MonoBehaviour {
 	}
 	
 	private void Update () {
-		MissionStatus missionStatus = MissionManagerScript.missionStatus;
-		switch(missionStatus){
+		switch(MissionManagerScript.missionStatus){
 		case MissionStatus.isRestarted:
 			SetRestart();
 			break;

@@ -39,10 +39,9 @@ public class KeyPassScript : MonoBehaviour {
 	}
 	void Update () {
 	
-		MissionStatus mStatus = MissionManagerScript.missionStatus;
 		// This is polled every frame, so SetRestart runs again on each frame the status stays
 		// restarted. It must stay repeatable.
-		switch(mStatus){
+		switch(MissionManagerScript.missionStatus){
 		case MissionStatus.isRestarted: SetRestart(); break;
 		}
 	}

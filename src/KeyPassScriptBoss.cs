@@ -45,8 +45,7 @@ public class KeyPassScriptBoss : MonoBehaviour {
 	}
 	
 	private void Update () {
-		MissionStatus missionStatus = MissionManagerScript.missionStatus;
-		switch(missionStatus){
+		switch(MissionManagerScript.missionStatus){
 		case MissionStatus.isRestarted:
 			SetRestart();
 			break;

@@ -41,8 +41,7 @@ public class LevelScriptBoss : MonoBehaviour {
 	}
 	
 	void Update () {
-		MissionStatus actualStatus = MissionManagerScript.missionStatus;
-		switch(actualStatus) {
+		switch(MissionManagerScript.missionStatus) {
 			case MissionStatus.isPlaying:
 				// Below -38 the piece has scrolled off and is moved up by one piece height of 38.
 				if (this.transform.position.y < -38f) {
