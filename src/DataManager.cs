@@ -545,8 +545,7 @@ public class DataManager : MonoBehaviour
 			newText.text = string.Empty;
 		}
 
-		// The value 10 is hard-coded here, while the unlock check below uses missionsPerZone.
-		if(nMissionsComp == 10)
+		if(nMissionsComp == GlobalVariables.missionsPerZone)
 		{
 			int index = 0;
 			switch (zone) 

@@ -249,7 +249,7 @@ public class MainScreenManager : MonoBehaviour {
         }
         else
         {
-            GameAudio.SFXPlay("back");
+            GameAudio.SFXPlay(GameAudio.SfxBack);
         }
         showingCredits = isShowingCredits;
         // spButtonsCredits needs at least two sprites: 0 for closed and 1 for open.
