@@ -147,17 +147,17 @@ public class FinalMenuScript : MonoBehaviour {
 		//Pega do gerente de missoes a quantidades de objetivos existente na missão que está sendo executada
 		float objectivesCount = missionManagerScript.GetObjectives();
 		//Cria variavel para armazenar número de objetivos que o player fez
-		float missionsDoneCount = 0.0f;
+		float objectivesDoneCount = 0.0f;
 		//Faz um loop para pegar a quatidade de objetivos feitos pelo player
 		for (int i = 1; i <= objectivesCount; i++) {
 			//Pega os PlayerPrefs do estado do objetivo
 			if(PlayerPrefs.GetInt(GlobalVariables.Version + "Z" + zone + "M" + mission + "O" + i + "S") == 1) {
 				//Coloca mais um na quantidade de objetivos feitos
-				missionsDoneCount++;
+				objectivesDoneCount++;
 			}
 		}
 		//Calcula a porcetagem de objetivos feitos pelo player
-		float percentage = (missionsDoneCount / objectivesCount) * 100;
+		float percentage = (objectivesDoneCount / objectivesCount) * 100;
 		//Vê se a porcentagem de objetivos foi maior que 50%
 		if(percentage >= 50.0f) {
 			//Ativa o colisor do botão de próximo level para ele poder ser clicado pelo mouse

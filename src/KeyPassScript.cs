@@ -9,7 +9,7 @@ public class KeyPassScript : MonoBehaviour {
 	private GameObject keyComplete;
 	private GameObject textMesh;
 	private int key;
-	private int k;
+	private int previousKeyStatus;
 	private tk2dSprite nextButton;
 	private tk2dSprite info;
 	private tk2dTextMesh infoText;
@@ -80,9 +80,9 @@ public class KeyPassScript : MonoBehaviour {
 		key = 5;
 		switch (key){
 		case 5: 
-			// Marks this mission's key as earned; k keeps the flag as it was before, so ZoomEffect
-			// plays the full effect for a key earned now.
-			k = PlayerPrefs.GetInt(GlobalVariables.Version+"Z"+GlobalVariables.Zone+"M"+GlobalVariables.Mission+"K");
+			// Marks this mission's key as earned; previousKeyStatus keeps the flag as it was
+			// before, so ZoomEffect plays the full effect for a key earned now.
+			previousKeyStatus = PlayerPrefs.GetInt(GlobalVariables.Version+"Z"+GlobalVariables.Zone+"M"+GlobalVariables.Mission+"K");
 			PlayerPrefs.SetInt(GlobalVariables.Version+"Z"+GlobalVariables.Zone+"M"+GlobalVariables.Mission+"K",1);
 			PlayerPrefs.Save();
 			// While the next button is still inactive, the last piece uses the found sprite. All
@@ -124,9 +124,8 @@ public class KeyPassScript : MonoBehaviour {
 		transform.localScale = new Vector3(1, 1, 1);
 		yield return new WaitForSeconds(0.05f);
 
-		int showEffect = k;
-		if(key == 5 || showEffect == 1){
-			if(showEffect ==1){
+		if(key == 5 || previousKeyStatus == 1){
+			if(previousKeyStatus ==1){
 				keyComplete.GetComponent<Renderer>().enabled = true;
 				textMesh.GetComponent<Renderer>().enabled = true;
 				ShowNextButton();

@@ -13,7 +13,7 @@ public class KeyPassScriptBoss : MonoBehaviour {
 	private GameObject keyComplete;
 	private GameObject textMesh;
 	private int key;
-	private int k;
+	private int previousKeyStatus;
 	private tk2dSprite nextButton;
 	private tk2dSprite info;
 	private tk2dTextMesh infoText;
@@ -73,12 +73,12 @@ public class KeyPassScriptBoss : MonoBehaviour {
 		yield return new WaitForSeconds(10);
 		// The alpha goes from 255 down to 0 in steps of 5. That is 52 steps 0.01 s apart, about
 		// half a second after the 10 s wait.
-		float a = 255;
-		while (a >= 0){
+		float alpha = 255;
+		while (alpha >= 0){
 			yield return new WaitForSeconds(.01f);
-			info.color = new Color(1f,1f,1f,a/255);
-			infoText.color = new Color(1f,1f,1f,a/255);
-			a -= 5;
+			info.color = new Color(1f,1f,1f,alpha/255);
+			infoText.color = new Color(1f,1f,1f,alpha/255);
+			alpha -= 5;
 		}
 	}
 	
@@ -87,8 +87,8 @@ public class KeyPassScriptBoss : MonoBehaviour {
 		key = 5;
 		switch(key){
 		case 5:
-			//Save Key Status (k keeps the status from before, for ZoomEffect):
-			k = PlayerPrefs.GetInt(GlobalVariables.Version + "Z" + GlobalVariables.Zone + "M" + GlobalVariables.Mission + "K");
+			//Save Key Status (previousKeyStatus keeps the status from before, for ZoomEffect):
+			previousKeyStatus = PlayerPrefs.GetInt(GlobalVariables.Version + "Z" + GlobalVariables.Zone + "M" + GlobalVariables.Mission + "K");
 			PlayerPrefs.SetInt(GlobalVariables.Version + "Z" + GlobalVariables.Zone + "M" + GlobalVariables.Mission + "K", 1);
 			PlayerPrefs.Save();
 			//Key Pieces:
@@ -143,8 +143,8 @@ public class KeyPassScriptBoss : MonoBehaviour {
 		transform.localScale = new Vector3(1f,1f,1f);
 		yield return new WaitForSeconds(.05f);
 		// A key earned now plays AllKeyPartsEffect.
-		if(key == 5 || k == 1){
-			if(k == 1){
+		if(key == 5 || previousKeyStatus == 1){
+			if(previousKeyStatus == 1){
 				keyComplete.GetComponent<Renderer>().enabled = true;
 				textMesh.GetComponent<Renderer>().enabled = true;
 				ShowNextButton();
@@ -180,11 +180,11 @@ public class KeyPassScriptBoss : MonoBehaviour {
 	/// It only stops through StopCoroutine in SetRestart.
 	/// </summary>
 	private IEnumerator ShineEffect(){
-		float a = 0;
-		while (a < 360){
+		float rotation = 0;
+		while (rotation < 360){
 			yield return new WaitForSeconds(.05f);
-			shine.transform.localEulerAngles = new Vector3(0f,0f,a);
-			a += 10;
+			shine.transform.localEulerAngles = new Vector3(0f,0f,rotation);
+			rotation += 10;
 		}
 		yield return new WaitForSeconds(.01f);
 		StartCoroutine("ShineEffect");
@@ -194,17 +194,17 @@ public class KeyPassScriptBoss : MonoBehaviour {
 	/// Pulses the complete key between 1.01x and 1.1x in a loop until SetRestart stops it.
 	/// </summary>
 	private IEnumerator KeyCompleteEffect(){
-		float s = 1.01f;
-		while (s < 1.1f){
+		float scaleUp = 1.01f;
+		while (scaleUp < 1.1f){
 			yield return new WaitForSeconds(.025f);
-			keyComplete.transform.localScale = new Vector3(s,s,1f);
-			s += .01f;
+			keyComplete.transform.localScale = new Vector3(scaleUp,scaleUp,1f);
+			scaleUp += .01f;
 		}
-		float k = 1.1f;
-		while (k > 1f){
+		float scaleDown = 1.1f;
+		while (scaleDown > 1f){
 			yield return new WaitForSeconds(.025f);
-			keyComplete.transform.localScale = new Vector3(k,k,1f);
-			k -= .01f;
+			keyComplete.transform.localScale = new Vector3(scaleDown,scaleDown,1f);
+			scaleDown -= .01f;
 		}
 		yield return new WaitForSeconds(.01f);
 		StartCoroutine("KeyCompleteEffect");
