@@ -63,7 +63,7 @@ public class DataManager : MonoBehaviour
 		int curStatus = 0;
 		int status = 0;
 		int o = 1;
-		int desactivationInfo = 0;
+		int totalObjectives = 0;
 
 		// The text asset is picked by GlobalVariables.Zone, not by the zone argument; the argument
 		// is used only in the objective status keys.
@@ -153,42 +153,42 @@ public class DataManager : MonoBehaviour
 								curStatus = PlayerPrefs.GetInt(GlobalVariables.Version+"Z"+zone+"M"+m+"O"+o+"S");
 								obj1[m-1].GetComponentInChildren<SpriteRenderer>().sprite = setObjectType(objectives.InnerText, curStatus);								
 								status += curStatus;
-								desactivationInfo++;
+								totalObjectives++;
 								o++;
 								break;
 							case 2:
 								curStatus = PlayerPrefs.GetInt(GlobalVariables.Version+"Z"+zone+"M"+m+"O"+o+"S");
 								obj2[m-1].GetComponentInChildren<SpriteRenderer>().sprite = setObjectType(objectives.InnerText, curStatus);
 								status += curStatus;
-								desactivationInfo++;
+								totalObjectives++;
 								o++;
 								break;
 							case 3:
 								curStatus = PlayerPrefs.GetInt(GlobalVariables.Version+"Z"+zone+"M"+m+"O"+o+"S");
 								obj3[m-1].GetComponentInChildren<SpriteRenderer>().sprite = setObjectType(objectives.InnerText, curStatus);
 								status += curStatus;
-								desactivationInfo++;
+								totalObjectives++;
 								o++;
 								break;
 							case 4:
 								curStatus = PlayerPrefs.GetInt(GlobalVariables.Version+"Z"+zone+"M"+m+"O"+o+"S");
 								obj4[m-1].GetComponentInChildren<SpriteRenderer>().sprite = setObjectType(objectives.InnerText, curStatus);
 								status += curStatus;
-								desactivationInfo++;
+								totalObjectives++;
 								o++;
 								break;
 							case 5:
 								curStatus = PlayerPrefs.GetInt(GlobalVariables.Version+"Z"+zone+"M"+m+"O"+o+"S");
 								obj5[m-1].GetComponentInChildren<SpriteRenderer>().sprite = setObjectType(objectives.InnerText, curStatus);
 								status += curStatus;
-								desactivationInfo++;
+								totalObjectives++;
 								o++;
 								break;
 							case 6:
 								curStatus = PlayerPrefs.GetInt(GlobalVariables.Version+"Z"+zone+"M"+m+"O"+o+"S");
 								obj6[m-1].GetComponentInChildren<SpriteRenderer>().sprite = setObjectType(objectives.InnerText, curStatus);
 								status += curStatus;
-								desactivationInfo++;
+								totalObjectives++;
 								o++;
 								break;
 							}
@@ -199,7 +199,7 @@ public class DataManager : MonoBehaviour
 					int isComplemeted = PlayerPrefs.GetInt(GlobalVariables.Version+"Z"+GlobalVariables.Zone+"M"+m+"K");
 					// A mission counts as done at half or more of its objectives. For example, 3
 					// of 6 gives 50, which passes; 2 of 5 gives 40, which does not.
-					if (getPercentage(status, desactivationInfo) >= 50)
+					if (getPercentage(status, totalObjectives) >= 50)
 					{
 						GameObject.Find ("Missions").transform.Find (m.ToString()).GetComponentInChildren<SpriteRenderer>().sprite = setMissionZone(GlobalVariables.Zone, true);
 						unlockNextMission(m+1);
@@ -217,7 +217,7 @@ public class DataManager : MonoBehaviour
 
 					// Counters are reset for each mission; o must go back to 1 or the next
 					// mission's objectives never match.
-					desactivationInfo = 0; status = 0; o = 1;
+					totalObjectives = 0; status = 0; o = 1;
 					m++;
 				}
 			}
@@ -263,8 +263,8 @@ public class DataManager : MonoBehaviour
 	{
 		string newText = text.Trim ();
 		// Consecutive spaces produce empty entries and so count as words.
-		int cantWords = newText.Split (' ').Length;
-		if (cantWords > 3) 
+		int wordCount = newText.Split (' ').Length;
+		if (wordCount > 3) 
 		{
 			string[] words = newText.Split (' ');
 			newText = string.Empty;
@@ -286,9 +286,8 @@ public class DataManager : MonoBehaviour
 		int curStatus = 0;
 		int status = 0;
 		int o = 1;
-		int desactivationInfo = 0;
 		int totalObjectivesCompleted = 0;
-		int totalObjectivesInOneMission = 0;
+		int totalObjectivesInZone = 0;
 		int totalMissionCompleted = 0;
 		int totalObjectives = 0;
 		int totalKeys = 0;
@@ -302,7 +301,7 @@ public class DataManager : MonoBehaviour
 			}
 			// The objective totals reset per zone here, while the mission and key counts reset
 			// after getProgressZone.
-			totalObjectivesInOneMission = 0;
+			totalObjectivesInZone = 0;
 			totalObjectivesCompleted = 0;
 			XmlDocument xmldoc = new XmlDocument();
 			xmldoc.LoadXml(textAsset.text);
@@ -374,16 +373,14 @@ public class DataManager : MonoBehaviour
 						}
 						m++;
 						o = 1;
-						// totalObjectivesInOneMission holds the zone-wide objective total despite
-						// its name.
-						totalObjectivesInOneMission+=totalObjectives;
+						totalObjectivesInZone+=totalObjectives;
 						totalObjectives = 0;
 						totalObjectivesCompleted += status;
 						status = 0;
 					}
 				}
 			}
-			getProgressZone(i, totalMissionCompleted, totalObjectivesCompleted, totalObjectivesInOneMission, totalKeys);
+			getProgressZone(i, totalMissionCompleted, totalObjectivesCompleted, totalObjectivesInZone, totalKeys);
 			m = 1; totalMissionCompleted = 0; totalKeys = 0;
 		}
 		

@@ -98,11 +98,11 @@ public class Localization : MonoBehaviour {
 		GameObject[] localizableTextObjects = GameObject.FindGameObjectsWithTag("LocalizableText");
 		foreach(GameObject localizableTextObject in localizableTextObjects)
 		{
-			string localizedKey = GetText(localizableTextObject.GetComponent<tk2dTextMesh>().text);
+			string localizedText = GetText(localizableTextObject.GetComponent<tk2dTextMesh>().text);
 			// An empty result means no translation was found, so the label keeps its key text.
-			if(localizedKey != string.Empty)
+			if(localizedText != string.Empty)
 			{
-				localizableTextObject.GetComponent<tk2dTextMesh>().text = localizedKey;
+				localizableTextObject.GetComponent<tk2dTextMesh>().text = localizedText;
 			}
 		} 
 	

@@ -101,12 +101,12 @@ public class MissionManagerScript : MonoBehaviour {
         LoadXmlLocalizationData();
     }
 
-    private void SetLanguague()
+    private void SetLanguage()
     {
-        GameObject[] _objs = GameObject.FindGameObjectsWithTag("LocalizableText");
-        foreach (GameObject _obj in _objs)
+        GameObject[] localizableTextObjects = GameObject.FindGameObjectsWithTag("LocalizableText");
+        foreach (GameObject localizableTextObject in localizableTextObjects)
         {
-            tk2dTextMesh itemText = _obj.GetComponent<tk2dTextMesh>();
+            tk2dTextMesh itemText = localizableTextObject.GetComponent<tk2dTextMesh>();
             string localizedString = Localization.GetText(itemText.text);
             if (localizedString != string.Empty)
                 itemText.text = localizedString;
@@ -234,38 +234,38 @@ public class MissionManagerScript : MonoBehaviour {
             objectives = GetComponents<ObjectiveScript>();
         }
 
-        string file1 = Application.dataPath + "/MopGame/Resources/XMLData/Zone" + Zone + "_English.xml";
+        string file = Application.dataPath + "/MopGame/Resources/XMLData/Zone" + Zone + "_English.xml";
 
-        XmlDocument xmlDoc1 = new XmlDocument();
-        xmlDoc1.XmlResolver = null;
-        xmlDoc1.Load(file1);
+        XmlDocument xmlDoc = new XmlDocument();
+        xmlDoc.XmlResolver = null;
+        xmlDoc.Load(file);
 
-        XmlNodeList xmlNodeList1 = xmlDoc1.GetElementsByTagName("mission" + Mission);
+        XmlNodeList xmlNodeList = xmlDoc.GetElementsByTagName("mission" + Mission);
 
         // Throws on an empty list if the XML has no element for this mission; the node is cleared
         // then rebuilt in component order.
-        XmlNode elemRoot1 = xmlNodeList1[0];
-        foreach (XmlNode node1 in xmlNodeList1)
+        XmlNode elemRoot = xmlNodeList[0];
+        foreach (XmlNode node in xmlNodeList)
         {
-            node1.RemoveAll();
+            node.RemoveAll();
         }
 
         for (int i = 1; i <= objectives.Length; i++)
         {
-            XmlElement objectiveDeskXml = xmlDoc1.CreateElement("objective" + i + "Desc");
-            objectiveDeskXml.InnerText = objectives[i - 1].description;
+            XmlElement objectiveDescXml = xmlDoc.CreateElement("objective" + i + "Desc");
+            objectiveDescXml.InnerText = objectives[i - 1].description;
 
-            XmlElement objectiveObjectTypeXml = xmlDoc1.CreateElement("objective" + i + "ObjectType");
+            XmlElement objectiveObjectTypeXml = xmlDoc.CreateElement("objective" + i + "ObjectType");
             objectiveObjectTypeXml.InnerText = ((int)objectives[i - 1].objectType).ToString();
 
-            elemRoot1.AppendChild(objectiveDeskXml);
-            elemRoot1.AppendChild(objectiveObjectTypeXml);
+            elemRoot.AppendChild(objectiveDescXml);
+            elemRoot.AppendChild(objectiveObjectTypeXml);
 
             // Guardamos el estatus del objetivo.
             PlayerPrefs.SetInt(GlobalVariables.Version + "Z" + Zone + "M" + Mission + "O" + i + "S", (int)objectives[i - 1].objectiveStatus);
         }
 
-        xmlDoc1.Save(file1);
+        xmlDoc.Save(file);
         PlayerPrefs.Save();
     }
 
@@ -277,17 +277,17 @@ public class MissionManagerScript : MonoBehaviour {
         }
 
         // Delete Prefs
-        string file1 = Application.dataPath + "/MopGame/Resources/XMLData/Zone" + Zone + "_English.xml";
+        string file = Application.dataPath + "/MopGame/Resources/XMLData/Zone" + Zone + "_English.xml";
 
-        XmlDocument xmlDoc1 = new XmlDocument();
-        xmlDoc1.XmlResolver = null;
-        xmlDoc1.Load(file1);
+        XmlDocument xmlDoc = new XmlDocument();
+        xmlDoc.XmlResolver = null;
+        xmlDoc.Load(file);
 
-        XmlNodeList xmlNodeList1 = xmlDoc1.GetElementsByTagName("mission" + Mission);
+        XmlNodeList xmlNodeList = xmlDoc.GetElementsByTagName("mission" + Mission);
 
-        foreach (XmlNode node1 in xmlNodeList1)
+        foreach (XmlNode node in xmlNodeList)
         {
-            node1.RemoveAll();
+            node.RemoveAll();
         }
 
         for (int i = 1; i <= objectives.Length; i++)
@@ -296,7 +296,7 @@ public class MissionManagerScript : MonoBehaviour {
             PlayerPrefs.DeleteKey(GlobalVariables.Version + "Z" + Zone + "M" + Mission + "O" + i + "S");
         }
 
-        xmlDoc1.Save(file1);
+        xmlDoc.Save(file);
         PlayerPrefs.Save();
     }
 

@@ -288,7 +288,7 @@ public class MissionObjectivesScript : MonoBehaviour {
 	public void loadObjectivesDescription () {
 		// Reads "XMLData/Zone{zone}_{language}" from Resources, for example "XMLData/Zone2_French"
 		// for zone 2 in French.
-		int zonesCounter = 1;
+		int missionsCounter = 1;
 		int objectivesCounter = 1;
 		int levelZone = missionManager.GetComponent<MissionManagerScript>().Zone;
 		int levelMission = missionManager.GetComponent<MissionManagerScript>().Mission;
@@ -313,10 +313,10 @@ public class MissionObjectivesScript : MonoBehaviour {
 			XmlNodeList missionsList = zonesInfo.ChildNodes;
 			
 			foreach (XmlNode missionsInfo in missionsList) {
-				// zonesCounter counts every child node of every zone and is never reset between
+				// missionsCounter counts every child node of every zone and is never reset between
 				// zones. The mission is used only when the child at position levelMission is named
 				// "mission" plus that same number, and the number is within missionsPerZone.
-				if (levelMission == zonesCounter && missionsInfo.Name == "mission" + zonesCounter && zonesCounter <= GlobalVariables.missionsPerZone) {
+				if (levelMission == missionsCounter && missionsInfo.Name == "mission" + missionsCounter && missionsCounter <= GlobalVariables.missionsPerZone) {
 					XmlNodeList objectivesItemList = missionsInfo.ChildNodes;
 					
 					foreach (XmlNode objectivesInfo in objectivesItemList) {
@@ -330,7 +330,7 @@ public class MissionObjectivesScript : MonoBehaviour {
 					}
 				}
 				objectivesCounter = 1;
-				zonesCounter++;
+				missionsCounter++;
 			}
 		}
 	}

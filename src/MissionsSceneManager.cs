@@ -15,7 +15,7 @@ public class MissionsSceneManager : MonoBehaviour
     /// </summary>
     public static bool	isFromGame = false;
 
-	private DataManager gettingData;
+	private DataManager dataManager;
 	private MissionsSelection buttonSelected;
 	private Camera mainCamera;
 	private float valueZoom;
@@ -78,12 +78,12 @@ public class MissionsSceneManager : MonoBehaviour
         hideToolTip();
         swipeControl.transform.gameObject.SetActive(false);
         missions = GameObject.Find("Missions");
-        gettingData = GameObject.Find("Cameras").GetComponent<DataManager>();
+        dataManager = GameObject.Find("Cameras").GetComponent<DataManager>();
         // Resting scale of the zone 1 indicator. Every indicator is reset to it before a new
         // pulse, so all indicators must share this scale.
         startScale = GameObject.Find("World").transform.Find("ZoneIndicator").transform.Find("1").transform.Find("indicator").gameObject.transform.localScale;
 
-        gettingData.loadAllDataZones();
+        dataManager.loadAllDataZones();
         // Cancel is ignored for the first 0.8 s, so an early press does not return to the main
         // menu.
         Invoke("setFalseGoToMain", 0.8f);
@@ -494,7 +494,7 @@ public class MissionsSceneManager : MonoBehaviour
         worldEnabled = false;
         GlobalVariables.Zone = selectedZone;
 
-		gettingData.loadXMLData(GlobalVariables.Zone);
+		dataManager.loadXMLData(GlobalVariables.Zone);
 
 		Invoke("enableSwipeControl",0.7f);
 
@@ -502,7 +502,7 @@ public class MissionsSceneManager : MonoBehaviour
 		missions.GetComponent<Animation>().Play("showMissionsAnim");
 		
 		//Disable World 
-		gettingData.enableWorld(false);
+		dataManager.enableWorld(false);
 	}
 	void getDataMissions(int zone) {
 		for( int i = 0; i < GlobalVariables.missionsPerZone ; i++)
@@ -522,10 +522,10 @@ public class MissionsSceneManager : MonoBehaviour
 			disableSwipeControl();
 			missions.GetComponent<Animation>().Play("hideMissionsAnim");
 			
-			gettingData.clearDataMissions();
+			dataManager.clearDataMissions();
 
 			//Enable World Again
-			gettingData.enableWorld(true);
+			dataManager.enableWorld(true);
             backButton.GetComponent<MissionsSelection>().option = MissionsSelection.idOption.exitZones;
 		}
 	}

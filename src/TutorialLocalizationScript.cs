@@ -5,7 +5,7 @@ public class TutorialLocalizationScript : MonoBehaviour {
     // Use this for initialization
     void Start () {
 
-        SetLanguague();
+        SetLanguage();
 	}
 	
 	
@@ -13,7 +13,7 @@ public class TutorialLocalizationScript : MonoBehaviour {
 	
 	}
 
-	private void SetLanguague() {
+	private void SetLanguage() {
         GameObject[] allLocalizationText = GameObject.FindGameObjectsWithTag("LocalizableText");
 
         foreach (GameObject UI_text in allLocalizationText)
