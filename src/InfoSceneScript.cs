@@ -41,19 +41,19 @@ public class InfoSceneScript : MonoBehaviour {
 		foreach(GameObject go in info){
 			go.SetActive(false);
 		}
-		int[] zoneLength;
+		int[] zoneTips;
 		if(GlobalVariables.Zone == 2)
-			zoneLength = new int[] {0, 1, 2, 3, 4, 5, 9};
+			zoneTips = new int[] {0, 1, 2, 3, 4, 5, 9};
 		else if(GlobalVariables.Zone == 3)
-			zoneLength = new int[] {0, 1, 2, 3, 5, 6, 7};
+			zoneTips = new int[] {0, 1, 2, 3, 5, 6, 7};
 		else if(GlobalVariables.Zone == 5)
-			zoneLength = new int[] {0, 1, 2, 3, 5, 8};
+			zoneTips = new int[] {0, 1, 2, 3, 5, 8};
 		else
-			zoneLength = new int[] {0, 1, 2, 3, 4, 5};
+			zoneTips = new int[] {0, 1, 2, 3, 4, 5};
 		// The zone's table picks which tagged screen to show; currentInfoScreen must stay below
 		// the table length (7, 7, 6 or 6 entries) or this throws.
 		int currentScreen = GlobalVariables.currentInfoScreen;
-		info[zoneLength[currentScreen]].SetActive(true);
+		info[zoneTips[currentScreen]].SetActive(true);
 		Localization.LocalizableText();
 		GameControl.ChangeButtons();
 		load2.Play();

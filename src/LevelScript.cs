@@ -13,15 +13,15 @@ public class LevelScript : MonoBehaviour
 
     void Start ()
     {
-        int n = 0;
+        int levelNumber = 0;
         if(this.name.Contains("(")){
             // Reads the single character after "Level (", so only one-digit segment numbers parse.
-            n = int.Parse(this.name.Substring(7, 1));
+            levelNumber = int.Parse(this.name.Substring(7, 1));
  
             // Segment n follows segment n+1. The last numbered one follows "Level", and "Level"
             // follows "Level (1)", which makes a ring.
-            if(GameObject.Find("Level (" + (n + 1) + ")") != null){
-                previousForm = GameObject.Find("Level (" + (n + 1) + ")").gameObject;
+            if(GameObject.Find("Level (" + (levelNumber + 1) + ")") != null){
+                previousForm = GameObject.Find("Level (" + (levelNumber + 1) + ")").gameObject;
             }else{
                 previousForm = GameObject.Find("Level").gameObject;
             }
@@ -74,21 +74,21 @@ public class LevelScript : MonoBehaviour
             form.gameObject.SetActive(false);
         }
  
-        int n = previousForm.GetComponent<LevelScript>().GetCurrentForm();
-        int[] cf = forms[n - 1].compatibleForms;
+        int previousFormActive = previousForm.GetComponent<LevelScript>().GetCurrentForm();
+        int[] allowedForms = forms[previousFormActive - 1].compatibleForms;
  
-        // The upper bound is exclusive, so k is a valid index into cf. An empty cf leaves nothing
-        // to choose.
-        int k = Random.Range(0, cf.Length);
+        // The upper bound is exclusive, so formIndex is a valid index into allowedForms. An empty
+        // list leaves nothing to choose.
+        int formIndex = Random.Range(0, allowedForms.Length);
  
         for (int i = 0 ; i < forms.Length; i++)
         {
         }
  
-        forms[cf[k] - 1].gameObject.SetActive(true);
+        forms[allowedForms[formIndex] - 1].gameObject.SetActive(true);
          
  
-        currentForm = cf[k];
+        currentForm = allowedForms[formIndex];
         // Uses local positions, so the 38-unit spacing holds within the parent.
         transform.localPosition = new Vector2(previousForm.transform.localPosition.x, previousForm.transform.localPosition.y + 38);
     }

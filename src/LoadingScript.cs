@@ -64,29 +64,29 @@ public class LoadingScript : MonoBehaviour {
 			// The tip objects are found while still active, then all hidden; indexes into info
 			// follow the order FindGameObjectsWithTag returns.
 			info = GameObject.FindGameObjectsWithTag("InfoScreen");
-			foreach(GameObject i in info) {
-				i.SetActive(false);
+			foreach(GameObject go in info) {
+				go.SetActive(false);
 			}
-			int[] aux;
+			int[] zoneTips;
 			// Each zone draws from its own set of tip indexes; info must have more entries than
 			// the largest index, 9 for zone 2.
 			switch(GlobalVariables.Zone) {
 			case 2:
-				aux = new int[] {0,1,2,3,4,5,9};
+				zoneTips = new int[] {0,1,2,3,4,5,9};
 				break;
 			case 3:
-				aux = new int[] {0,1,2,3,5,6,7};
+				zoneTips = new int[] {0,1,2,3,5,6,7};
 				break;
 			case 5:
-				aux = new int[] {0,1,2,3,5,8};
+				zoneTips = new int[] {0,1,2,3,5,8};
 				break;
 			default:
-				aux = new int[] {0,1,2,3,4,5};
+				zoneTips = new int[] {0,1,2,3,4,5};
 				break;				
 			}
-			// The int overload excludes the maximum, so n is a valid index into aux.
-			int n = Random.Range(0, aux.Length);
-			info[aux[n]].SetActive(true);
+			// The int overload excludes the maximum, so n is a valid index into zoneTips.
+			int n = Random.Range(0, zoneTips.Length);
+			info[zoneTips[n]].SetActive(true);
 			Localization.LocalizableText();
 			GameControl.ChangeButtons();
 			load2.Play();

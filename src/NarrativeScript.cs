@@ -24,7 +24,7 @@ public class NarrativeScript : MonoBehaviour {
 	/// Shared alpha for all the cloud fades. Each fade sets it to its start value, so two fades
 	/// must not run at once.
 	/// </summary>
-	float value = 1f;
+	float cloudAlpha = 1f;
 
 	void Start () {
         startPicture = GameObject.Find("NarrativePics").transform.Find("startNarrative").GetComponent<SpriteRenderer>();
@@ -86,26 +86,26 @@ public class NarrativeScript : MonoBehaviour {
 	void SetTransparentCloud() {
 		// Fades the clouds from 1 in steps of 0.02 every 0.05 s, about 2.5 s, then starts the
 		// picture moving a second later.
-		if (this.value > 0) {
+		if (this.cloudAlpha > 0) {
 			for (int i = 0; i < 3; i++) {
-				this.darkCloud [i].color = new Color (1f, 1f, 1f, this.value);
+				this.darkCloud [i].color = new Color (1f, 1f, 1f, this.cloudAlpha);
 			}
-			this.value -= 0.02f;
+			this.cloudAlpha -= 0.02f;
 		} else {
 			this.CancelInvoke ("SetTransparentCloud");
-			this.value = 0f;
+			this.cloudAlpha = 0f;
 			Invoke ("StartMovement", 1f);
 		}
 	}
 	
 	//------------------------------------------------------------
 	void SetBlackCloud() {
-		this.value += 0.02f;
+		this.cloudAlpha += 0.02f;
 		// Fades back up and then hands over to the boss scene. This mirrors what a skip of the
 		// first story does.
-		if (this.value <= 1f) {
+		if (this.cloudAlpha <= 1f) {
 			for (int i = 0; i < 3; i++) {
-				this.darkCloud [i].color = new Color (1f, 1f, 1f, this.value);
+				this.darkCloud [i].color = new Color (1f, 1f, 1f, this.cloudAlpha);
 			}
 		} else {
 			this.CancelInvoke ("SetBlackCloud");
@@ -117,7 +117,7 @@ public class NarrativeScript : MonoBehaviour {
 			GameAudio.MusicStop ();
 			GameObject.FindGameObjectWithTag ("FinalMenu").SendMessage ("ContinueBossScene");
 			this.moveClouds = true;
-			this.value = 1f;
+			this.cloudAlpha = 1f;
 		}
 	}
 
@@ -130,20 +130,20 @@ public class NarrativeScript : MonoBehaviour {
 		}
 		// Puts the cloud camera back at x -103 before the clouds darken over the final picture.
 		this.cloudCamContainer.transform.localPosition = new Vector3(-103f, this.cloudCamContainer.transform.localPosition.y, this.cloudCamContainer.transform.localPosition.z);
-		this.value = 0f;
+		this.cloudAlpha = 0f;
 		InvokeRepeating ("SetFinalBlackCloud", 0.02f, 0.05f);
 		yield break;
 	}
 
 	void SetTransparentFinalCloud() {
-		if (this.value > 0f) {
+		if (this.cloudAlpha > 0f) {
 			for (int i = 0; i < 3; i++) {
-				this.camDarkCloud [i].color = new Color (1f, 1f, 1f, this.value);
+				this.camDarkCloud [i].color = new Color (1f, 1f, 1f, this.cloudAlpha);
 			}
-			this.value -= 0.02f;
+			this.cloudAlpha -= 0.02f;
 		} else {
 			this.CancelInvoke ("SetTransparentFinalCloud");
-			this.value = 0f;
+			this.cloudAlpha = 0f;
 			this.bPlayFinalStory = true;
 			Invoke ("SetBoolSecondStory", 1f);
 		}
@@ -151,24 +151,24 @@ public class NarrativeScript : MonoBehaviour {
 
 
 	void SetFinalBlackCloud() {
-		this.value += 0.02f;
+		this.cloudAlpha += 0.02f;
 		// The final picture is switched on only once the clouds are fully dark, so it appears
 		// unseen, and then the clouds fade out.
-		if (this.value <= 1f) {
+		if (this.cloudAlpha <= 1f) {
 			for (int i = 0; i < 3; i++) {
-				this.camDarkCloud [i].color = new Color (1f, 1f, 1f, this.value);
+				this.camDarkCloud [i].color = new Color (1f, 1f, 1f, this.cloudAlpha);
 			}
 		} else {
 			this.CancelInvoke ("SetFinalBlackCloud");
 			this.finalPicture.enabled = true;
 			InvokeRepeating ("SetTransparentFinalCloud", 0.1f, 0.05f);
-			this.value = 1f;
+			this.cloudAlpha = 1f;
 		}
 	}
 
 	IEnumerator SetBlackCloudToMission() {
 		yield return new WaitForSeconds(0.1f);
-		this.value = 0f;
+		this.cloudAlpha = 0f;
 		InvokeRepeating ("BlackCloudForMission", 0.05f, 0.09f);
 
 		yield break;
@@ -176,14 +176,14 @@ public class NarrativeScript : MonoBehaviour {
 
 	void BlackCloudForMission() {
 		// Slower fade: 0.01 every 0.09 s takes about 9 s to reach full dark.
-		this.value += 0.01f;
-		if (this.value <= 1f) {
+		this.cloudAlpha += 0.01f;
+		if (this.cloudAlpha <= 1f) {
 			for (int i = 0; i < 3; i++) {
-				this.camDarkCloud [i].color = new Color (1f, 1f, 1f, this.value);
+				this.camDarkCloud [i].color = new Color (1f, 1f, 1f, this.cloudAlpha);
 			}
 		} else {
 			this.CancelInvoke ("BlackCloudForMission");
-			this.value = 1f;
+			this.cloudAlpha = 1f;
 		}
 	}
 
