@@ -367,10 +367,10 @@ public class TrophySystem : MonoBehaviour
 
         int missionsComp = 0;
 
-        int zoneTotal = 0;
+        int zoneObjPoints = 0;
         int zoneObjectives = 0;
 
-        int zoneObjCompleted = 0;
+        int zoneObjTotal = 0;
         int totalKeys = 0;
 
 
@@ -380,8 +380,8 @@ public class TrophySystem : MonoBehaviour
 
             // Zone sums reset here at the top of each zone. The mission and key counters are reset
             // after GetProgressZone instead.
-            zoneObjCompleted = 0;
-            zoneTotal = 0;
+            zoneObjTotal = 0;
+            zoneObjPoints = 0;
 
             XmlDocument xmlDocument = new XmlDocument();
 
@@ -476,17 +476,14 @@ public class TrophySystem : MonoBehaviour
                         objNum = 1;
                         // Mission totals fold into the zone totals and then reset, so each mission
                         // is measured on its own.
-                        zoneTotal = zoneTotal + totalObjPoints;
+                        zoneObjPoints = zoneObjPoints + totalObjPoints;
                         totalObjPoints = 0;
-                        zoneObjCompleted = zoneObjCompleted + zoneObjectives;
+                        zoneObjTotal = zoneObjTotal + zoneObjectives;
                         zoneObjectives = 0;
                     }
                 }
             }
-            // The arguments cross names. zoneTotal (summed objective points) goes in as
-            // completedObjectives, and zoneObjCompleted (the number of objectives seen) goes in as
-            // totalObjectives.
-            GetProgressZone(zoneNum, missionsComp, zoneTotal, zoneObjCompleted, totalKeys);
+            GetProgressZone(zoneNum, missionsComp, zoneObjPoints, zoneObjTotal, totalKeys);
             missionNum = 1;
             missionsComp = 0;
             totalKeys = 0;
