@@ -146,19 +146,19 @@ public class ObjectivesListScriptBoss : MonoBehaviour {
 		}
 		icon = status.transform.FindChild("Icon").GetComponent<tk2dSprite>();
 		tk2dTextMesh statusText = status.transform.FindChild("StatusText").GetComponent<tk2dTextMesh>();
-		// goals is a float so the division below is not integer division: 1 of 3 gives 33.3, not
+		// complete is a float so the division below is not integer division: 1 of 3 gives 33.3, not
 		// 0.
-		float goals = 0;
+		float complete = 0;
 		foreach(ObjectiveScript o in objectives) {
 			if(o.objectiveStatus == ObjectiveStatus.Complete) {
-				goals++;
+				complete++;
 			}
 		}
 		// Example: 2 of 4 complete gives 50, which rates Enough; only all complete reaches 100 and
 		// Cleaned. With no objectives this is 0/0, which is NaN, and every comparison fails, so
 		// the stage falls to Contaminated.
-		float completeObjectives = goals / objectives.Length * 100f;
-		if(completeObjectives >= 100) {
+		float progress = complete / objectives.Length * 100f;
+		if(progress >= 100) {
 			icon.SetSprite("progressIcon");
 			icon.color = new Color(0f, .8f, 1f); //celeste
 			statusText.text = Localization.GetText("CleanedKey");
@@ -166,7 +166,7 @@ public class ObjectivesListScriptBoss : MonoBehaviour {
 			// The trophy call is made only on a full clean.
 			TrophySystem.CleanMissionTrophy();			
 		}
-		else if(completeObjectives >= 50) {
+		else if(progress >= 50) {
 			icon.SetSprite("progressIcon");
 			icon.color = new Color(0.498039f, .6f, 0.8352941f); //azul
 			statusText.text = Localization.GetText("EnoughKey");

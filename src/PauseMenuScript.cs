@@ -458,13 +458,13 @@ public class PauseMenuScript : MonoBehaviour {
     private IEnumerator EnterAnimation()
     {
         // Ten steps of 0.5 from 3 to 7.5, about 0.017 s apart.
-        var x2 = 3f;
+        var x = 3f;
 
-        while (x2 < 7.6f)
+        while (x < 7.6f)
         {
             yield return new WaitForSeconds(0.017f);
-            transform.localPosition = new Vector3(x2, 0, -10);
-            x2 += 0.5f;
+            transform.localPosition = new Vector3(x, 0, -10);
+            x += 0.5f;
         }
     }
 }

@@ -485,13 +485,13 @@ public class PauseMenuScriptBoss : MonoBehaviour {
     {
         // Slides x from 3 to 7.5 in 0.5 steps, ten steps at about 0.017 s each; it stalls if
         // timeScale is 0.
-        var x2 = 3f;
+        var x = 3f;
 
-        while (x2 < 7.6f)
+        while (x < 7.6f)
         {
             yield return new WaitForSeconds(0.017f);
-            transform.localPosition = new Vector3(x2, 0, -10);
-            x2 += 0.5f;
+            transform.localPosition = new Vector3(x, 0, -10);
+            x += 0.5f;
         }
     }
 }
